@@ -1,0 +1,31 @@
+using Jp.Co.Talvolia.Alpha.SettingTool.Common.Constants;
+
+namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Utils
+{
+    /// <summary>
+    /// 電話帳HOT KEY連動指定の拡張メソッド群
+    /// </summary>
+    public static class PhoneBookInterlockingKindExtension
+    {
+        /// <summary>
+        /// String型の10進文字列に変換する
+        /// </summary>
+        /// <param name="kind">電話帳HOT KEY連動指定種別</param>
+        /// <param name="digit">有効桁数(1～、デフォルトはbyte0～255)</param>
+        /// <returns>10進文字列</returns>
+        public static string ToDecString(this Constant.PhoneBookInterlockingKind kind, int digit = int.MinValue) => ((byte)kind).ToDec<byte>(digit);
+        /// <summary>
+        /// String型の16進文字列に変換する
+        /// </summary>
+        /// <param name="kind">電話帳HOT KEY連動指定種別</param>
+        /// <param name="digit">有効桁数(1～、デフォルトはbyte0～255)</param>
+        /// <returns>16進文字列</returns>
+        public static string ToHexString(this Constant.PhoneBookInterlockingKind kind, int digit = int.MinValue) => ((byte)kind).ToHex<byte>(digit);
+        /// <summary>
+        /// 値を電話帳HOT KEY連動指定種別に変換する
+        /// </summary>
+        /// <param name="value">値</param>
+        /// <returns>電話帳HOT KEY連動指定種別</returns>
+        public static Constant.PhoneBookInterlockingKind ToPhoneBookInterlockingKind(this byte value) => (Constant.PhoneBookInterlockingKind)System.Enum.ToObject(typeof(Constant.PhoneBookInterlockingKind), value);
+    }
+}
