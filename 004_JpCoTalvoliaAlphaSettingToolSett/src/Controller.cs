@@ -161,9 +161,9 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl
                     // and the connection is closed, which logs the user out.
                     if (!IsLogin)
                     {
-                        _unitConnect = ConnectionFinder.GetConnection(Constant.ConnectorType.Ethernet);
+                        _unitConnect = ConnectionFinder.GetConnection(Constant.ConnectorType.Socket);
 
-                        _unitConnect.CreateConnector(Constant.ConnectorType.Ethernet);
+                        _unitConnect.CreateConnector(Constant.ConnectorType.Socket);
 
                         //unitConnectがnullだった場合ハンドリングできない
                         _unitConnect.Initialize(args.GetValue<string>("IpAddress"));

@@ -23,7 +23,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.UnitConnect
         /// </summary>
         private static readonly IDictionary<Constant.ConnectorType, Type> _connectorTable = new Dictionary<Constant.ConnectorType, Type>
         {
-            { Constant.ConnectorType.SocketConnector, typeof(SocketConnector) }
+            { Constant.ConnectorType.Socket, typeof(SocketConnector) }
         };
 
         /// <summary>

@@ -19,27 +19,27 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser
 public abstract class BaseCommandParser : ICommandParser
 {
     /// <summary>読込コマンドのパーサー一覧</summary>
-    protected IDictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
+    protected Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
         _readCommandParsers { get; set; }
 
     /// <summary>書込コマンドのパーサー一覧</summary>
-    protected IDictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
+    protected Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
         _writeCommandParsers { get; set; }
 
     /// <summary>複製コマンドのパーサー一覧</summary>
-    protected IDictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
+    protected Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
         _copyCommandParsers { get; set; }
 
     /// <summary>読込の結果パーサー一覧</summary>
-    protected IDictionary<string, Func<IEnumerable<string>, ActionResult>>
+    protected Dictionary<string, Func<IEnumerable<string>, ActionResult>>
         _readResultParsers { get; set; }
 
     /// <summary>書込の結果パーサー一覧</summary>
-    protected IDictionary<string, Func<IEnumerable<string>, ActionResult>>
+    protected Dictionary<string, Func<IEnumerable<string>, ActionResult>>
         _writeResultParsers { get; set; }
 
     /// <summary>複製の結果パーサー一覧</summary>
-    protected IDictionary<string, Func<IEnumerable<string>, ActionResult>>
+    protected Dictionary<string, Func<IEnumerable<string>, ActionResult>>
         _copyResultParsers { get; set; }
 
     /// <summary>一時的に実行結果を保存する変数</summary>

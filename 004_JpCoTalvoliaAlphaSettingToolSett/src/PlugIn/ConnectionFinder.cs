@@ -32,7 +32,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.PlugIn
 
             switch (connectorType)
             {
-                case Constant.ConnectorType.DipSwitch:
+                case Constant.ConnectorType.Socket:
                     var unitConnectInterfaceName = typeof(IUnitConnect).FullName;
                     var executablePath = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 
@@ -94,7 +94,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.PlugIn
                     break;
 
                 default:
-                    // Every connector type other than DipSwitch ends up here.
+                    // Every connector type other than Socket ends up here.
                     throw new ArgumentNullException();
             }
 

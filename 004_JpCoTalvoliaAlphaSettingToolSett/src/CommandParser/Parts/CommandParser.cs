@@ -205,10 +205,10 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         // ログイン時のユーザー種別情報テーブル
         static readonly IDictionary<string, Constant.UserType?> _loginUserTypeTable = new Dictionary<string, Constant.UserType?>
         {
-            {  "0",Constant.UserType.EngineerMode },
-            {  "1",Constant.UserType.ProductManager },
-            {  "2", Constant.UserType.TokyoSS},
-            {  "3", Constant.UserType.Administrator},
+            {  "0",Constant.UserType.AllUser },
+            {  "1",Constant.UserType.Ordynary },
+            {  "2", Constant.UserType.Maintenance},
+            {  "3", Constant.UserType.Hotel},
         };
 
         public CommandParser9999() : base()

@@ -52,7 +52,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         protected ActionResult AnalyzeReadTerminalTypeExtResponse(IEnumerable<string> responses)
         {
             var terminalTypeText = string.Empty;
-            var terminalType = TerminalType._Empty;
+            var terminalType = TerminalType.Undefined;
 
             //レスポンスが空の場合→端末種別を読み出せず
             if (responses.Count() == 0)
@@ -131,7 +131,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         protected ActionResult AnalyzeCopyTerminalTypeExtResponse(IEnumerable<string> responses)
         {
             var terminalTypeInText = string.Empty;
-            var terminalType = TerminalType._Empty;
+            var terminalType = TerminalType.Undefined;
 
             if (responses.Count() == 0)
             {

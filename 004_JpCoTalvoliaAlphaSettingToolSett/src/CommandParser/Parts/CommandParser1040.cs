@@ -61,7 +61,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         protected readonly Func <IEnumerable<string>, ActionResult> AnalyzeReadTerminalTypeExtResponse = responses => 
         {
             string terminalTypeAbbr = string.Empty;
-            Constant.TerminalType terminalMode = Constant.TerminalType.Unknow;
+            Constant.TerminalType terminalMode = Constant.TerminalType.Undefined;
 
             // An empty reply list is reported as a read failure, not as an invalid terminal type.
             if(responses.Count() == 0)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Jp.Co.Talvolia.Alpha.SettingTool.Common.Dto;
-using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Common;
 using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Utils;
 using Jp.Co.Talvolia.Alpha.SettingToolControl.Dto;
 using D = System.Collections.Generic.List<(System.String EntryNumber, System.String Name, System.String Registered, System.String MessageKind, System.String PoseDialNumber1, System.String PoseDialNumber2, System.String PoseDialNumber3, System.String PoseDialNumber4, System.String DialKind1, System.String DialKind2, System.String DialKind3, System.String DialKind4, System.String DialInterval1, System.String DialInterval2, System.String DialInterval3, System.String DialInterval4)>;

@@ -127,7 +127,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         protected readonly Func<IEnumerable<string>, ActionResult> AnalyzeReadTerminalTypeExtResponse = responses =>
         {
             var value = string.Empty;
-            var terminalType = Constant.TerminalType.TER_0030;
+            var terminalType = Constant.TerminalType.Undefined;
 
             // An empty response set is reported as a read/write failure and not as an invalid
             // type.

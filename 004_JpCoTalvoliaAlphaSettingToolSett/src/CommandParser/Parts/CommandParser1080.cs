@@ -166,7 +166,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         protected readonly System.Func<IEnumerable<string>, ActionResult> AnalyzeReadTerminalTypeExtResponse = (responses) =>
         {
             var responseOfTerminalTypeExt = string.Empty;
-            var terminalTypeForCommand = TerminalType.Invalid;
+            var terminalTypeForCommand = TerminalType.Undefined;
 
             if (responses.Count() == 0)
             {

@@ -55,11 +55,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // anything else is a seconds count.
             string lightingValue = string.Empty;
 
-            if (backlight.Equals(Constant.BackLight.BLACK))
+            if (backlight.Equals(Constant.BackLight.OffAlways))
             {
                 lightingValue = "00";
             }
-            else if (backlight.Equals(Constant.BackLight.WHITE))
+            else if (backlight.Equals(Constant.BackLight.OnAlways))
             {
                 lightingValue = "FF";
             }
@@ -93,7 +93,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         readonly Func<IEnumerable<string>, ActionResult> AnalyzeReadReadBackLiteResponse = responses =>
         {
             // Stays invalid unless exactly one reply is decoded below.
-            var backlightConfValue = Constant.BackLight.OTHER_INVALID;
+            var backlightConfValue = Constant.BackLight.Undefined;
             // Returned as text so that black and white report "0" while a timed setting reports
             // the decimal seconds.
             var lightingSecondsValue = string.Empty;
@@ -134,21 +134,21 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 if (lightingSecList[0] == "00")
                 {
                     // 「黒」
-                    backlightConfValue = Constant.BackLight.BLACK;
+                    backlightConfValue = Constant.BackLight.OffAlways;
 
                     lightingSecondsValue = "0";
                 }
                 else if (lightingSecList[0] == "FF")
                 {
                     // 「白」
-                    backlightConfValue = Constant.BackLight.WHITE;
+                    backlightConfValue = Constant.BackLight.OnAlways;
 
                     lightingSecondsValue = "0";
                 }
                 else
                 {
                     // 「設定秒数」
-                    backlightConfValue = Constant.BackLight.SETTING_TIME;
+                    backlightConfValue = Constant.BackLight.OnOperating;
 
                     // Converts the hex body back to decimal, for example "1E" becomes "30".
                     lightingSecondsValue = lightingSecList[0].ParseHex<int>(Endian.Big).ToString();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Jp.Co.Talvolia.Alpha.SettingTool.Common.Bean;
 using Jp.Co.Talvolia.Alpha.SettingTool.Common.Constants;
 using Jp.Co.Talvolia.Alpha.SettingTool.Common.Dto;
 using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Utils;
@@ -98,7 +97,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
            = (responses) =>
            {
                string terminalTypeName = string.Empty;
-               TerminalType terminalType = TerminalType.None;
+               TerminalType terminalType = TerminalType.Undefined;
                if (responses.Count() == 0)
                {
                    return new ActionResult(isSuccess: false)
@@ -428,7 +427,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         protected ActionResult AnalyzeReadTerminalTypeExtResponseForCopy(IEnumerable<string> responses)
         {
             string terminalTypeName = string.Empty;
-            TerminalType terminalType = TerminalType.None;
+            TerminalType terminalType = TerminalType.Undefined;
             if (responses.Count() == 0)
             {
                 return new ActionResult(isSuccess: false)

@@ -154,7 +154,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                             }
 
                             // 「自動アナウンス」（アナウンス番号 = 2）の場合はエラー
-                            if (responseData.Equals(Constant.OuterHoldingTone.AutoAnnouncement.ToDecString(2)))
+                            if (responseData.Equals(Constant.OuterHoldingTone.EXTERNAL.ToDecString(2)))
                             {
                                 return new(false, null)
                                 {

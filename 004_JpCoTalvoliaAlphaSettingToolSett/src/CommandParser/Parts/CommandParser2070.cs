@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Jp.Co.Talvolia.Alpha.SettingTool.Common.Dto;
-using Jp.Co.Talvolia.Alpha.SettingTool.Common.Enum;
 using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Utils;
 using Jp.Co.Talvolia.Alpha.SettingToolControl.Dto;
 using static Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Utils.StringConvertExtension;

@@ -22,6 +22,18 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         public static List<T> Container<T>(params T[] elements) => new List<T>(elements);
 
         /// <summary>
+        /// 列挙からコンテナを生成する
+        /// </summary>
+        /// <param name="elements"></param>
+        public static List<T> Container<T>(this IEnumerable<T> elements) => new List<T>(elements);
+
+        /// <summary>
+        /// 1つの文字列からコンテナを生成する
+        /// </summary>
+        /// <param name="element"></param>
+        public static List<string> Container(this string element) => Container<string>(element);
+
+        /// <summary>
         /// コンテナを生成する
         /// </summary>
         /// <param name="value"></param>
@@ -36,6 +48,6 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// <summary>
         /// バッファを生成する
         /// </summary>
-        public static StringBuilder Buffer(string contents) => contents.Buffered();
+        public static StringBuilder Buffer(this string contents) => contents.Buffered();
     }
 }

@@ -24,6 +24,16 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
 			contents?.Split(new[] { delimeter }, StringSplitOptions.RemoveEmptyEntries)?.OfType<T>() ?? Enumerable.Empty<T>();
 
 		/// <summary>
+		/// 文字列を文字列のリストに変換する
+		/// </summary>
+		public static IEnumerable<string> Unchain(this string contents, string delimeter = "") => contents.Unchain<string>(delimeter);
+
+		/// <summary>
+		/// 文字列を文字列のリストに変換する(区切りの間の文字がEmptyでも有効化して分割する)
+		/// </summary>
+		public static IEnumerable<string> UnchainIncludingEmpty(this string contents, string delimeter = "") => contents.UnchainIncludingEmpty<string>(delimeter);
+
+		/// <summary>
 		/// 文字列をリストに変換する(区切りの間の文字がEmptyでも有効化して分割する)
 		/// </summary>
 		/// <param name="contents">内容</param>
@@ -79,7 +89,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
 		/// 列挙型を,区切りの文字列に変換する
 		/// </summary>
 		/// <param name="values">対象の列挙型</param>
-		public static string Chain(this ValueType values, string delimeter = "")
+		public static string Chain(this ValueType values, string delimeter = ",")
 		{
 			// An enum's ToString gives names separated by ", ", so each name is split out and
 			// rejoined with the delimiter. The parentheses are trimmed so tuple text such as "(1,

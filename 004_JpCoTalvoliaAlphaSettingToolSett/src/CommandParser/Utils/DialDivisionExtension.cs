@@ -34,27 +34,27 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// </summary>
         /// <param name="value">uint値</param> 
         public static bool IsBasicExtensionNumber(this uint value) =>
-        ((Constant.DialDivision)Enum.ToObject(typeof(Constant.DialDivision), value)).Equals(Constant.DialDivision.BasicExtensionNumber);
+        ((Constant.DialDivision)Enum.ToObject(typeof(Constant.DialDivision), value)).Equals(Constant.DialDivision.BASIC_EXTENSION_NUMBER);
 
         /// <summary>
         /// 追加ダイヤル(TRK)を判定する
         /// </summary>
         /// <param name="value">uint値</param> 
         public static bool IsAdditionalExtensionNumber(this uint value) =>
-            ((Constant.DialDivision)Enum.ToObject(typeof(Constant.DialDivision), value)).Equals(Constant.DialDivision.AdditionalExtensionNumber);
+            ((Constant.DialDivision)Enum.ToObject(typeof(Constant.DialDivision), value)).Equals(Constant.DialDivision.ADDITIONAL_EXTENSION_NUMBER);
 
         /// <summary>
         /// ダイヤルサービス特殊ダイヤル(TONE)を判定する
         /// </summary>
         /// <param name="value">uint値</param> 
         public static bool IsDialingServiceSpecialNumber(this uint value) =>
-            ((Constant.DialDivision)Enum.ToObject(typeof(Constant.DialDivision), value)).Equals(Constant.DialDivision.DialingServiceSpecialNumber);
+            ((Constant.DialDivision)Enum.ToObject(typeof(Constant.DialDivision), value)).Equals(Constant.DialDivision.DIALING_SERVICE_SPECIAL_NUMBER);
 
         /// <summary>
         /// 用途選択特殊ダイヤル(TONE)を判定する
         /// </summary>
         /// <param name="value">uint値</param> 
         public static bool IsConfigSpecialNumber(this uint value) =>
-            ((Constant.DialDivision)Enum.ToObject(typeof(Constant.DialDivision), value)).Equals(Constant.DialDivision.ConfigSpecialNumber);
+            ((Constant.DialDivision)Enum.ToObject(typeof(Constant.DialDivision), value)).Equals(Constant.DialDivision.CONFIG_SPECIAL_NUMBER);
     }
 }

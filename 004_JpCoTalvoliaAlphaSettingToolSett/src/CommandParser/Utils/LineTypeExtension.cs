@@ -43,11 +43,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
             new Dictionary<Constant.LineType, string>
             {
                 {Constant.LineType.Undefined, "未定義" },
-                {Constant.LineType.Analog, "アナログ回線" },
-                {Constant.LineType.DialIn, "ダイヤルイン回線"},
-                {Constant.LineType.NumberDisplay, "ナンバーディスプレイ回線"},
-                {Constant.LineType.NGN, "INS64回線（通話回線）"},
-                {Constant.LineType.Hikari, "ひかり回線（通話回線）"}
+                {Constant.LineType.ANALOG, "アナログ回線" },
+                {Constant.LineType.DIAL_IN, "ダイヤルイン回線"},
+                {Constant.LineType.NUMBER_DISPLAY, "ナンバーディスプレイ回線"},
+                {Constant.LineType.INS64_TEL, "INS64回線（通話回線）"},
+                {Constant.LineType.BROADBAND_TEL, "ひかり回線（通話回線）"}
             };
     }
 }

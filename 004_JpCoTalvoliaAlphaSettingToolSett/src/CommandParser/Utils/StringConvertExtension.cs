@@ -431,7 +431,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// </summary>
         /// <param name="before">パケット</param>
         /// <returns></returns>
-        public static (bool, Mnemonic, string) Unwrap(this string before)
+        public static (bool isParsable, Mnemonic mnemonic, string dataInfo) Unwrap(this string before)
         {
             bool isSucceeded = false;
             // Every "IW" is removed, including any inside the data.

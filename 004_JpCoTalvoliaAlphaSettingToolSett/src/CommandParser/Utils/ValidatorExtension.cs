@@ -101,7 +101,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// 指定文字列が空ではないことを検証する。
         /// </summary>
         /// <param name="before">対象文字列</param>
-        public static void RequireNonNullOrEmpty(string before)
+        public static void RequireNonNullOrEmpty(this string before)
         {
             // Null and "" are both rejected, so every validator that calls this first also rejects
             // null without a NullReferenceException.
@@ -115,7 +115,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// 指定文字列が文字コードの列であることを検証する。
         /// </summary>
         /// <param name="before">対象文字列</param>
-        public static void RequireValidEncodedSJISCodes(string before)
+        public static void RequireValidEncodedSJISCodes(this string before)
         {
             RequireNonNullOrEmpty(before);
             // Each encoded byte takes two characters, so an odd length cannot be a complete code
@@ -131,7 +131,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// </summary>
         /// <param name="before">対象文字列</param>
         /// <param name="targetMap">対象文字列に含まれうる文字集合</param>
-        public static void RequireValidDialHexChars(string before, string targetMap)
+        public static void RequireValidDialHexChars(this string before, string targetMap)
         {
             RequireNonNullOrEmpty(before);
             // Every character must appear in targetMap. A null targetMap throws instead of
@@ -147,7 +147,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// </summary>
         /// <param name="before">対象文字列</param>
         /// <param name="targetMap">対象文字列に含まれうる文字集合</param>
-        public static void RequireValidDialBcdChars(string before, string targetMap)
+        public static void RequireValidDialBcdChars(this string before, string targetMap)
         {
             RequireNonNullOrEmpty(before);
             if (!before.All(c => targetMap.Contains(c)))
@@ -161,7 +161,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// </summary>
         /// <param name="before">対象文字列</param>
         /// <param name="targetMap">対象文字列に含まれうる文字集合</param>
-        public static void RequireValidDialExHexChars(string before, string targetMap)
+        public static void RequireValidDialExHexChars(this string before, string targetMap)
         {
             RequireNonNullOrEmpty(before);
             if (!before.All(c => targetMap.Contains(c)))
@@ -175,7 +175,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// </summary>
         /// <param name="before">対象文字列</param>
         /// <param name="targetMap">対象文字列に含まれうる文字集合</param>
-        public static void RequireValidEncodedDialHex(string before, string targetMap)
+        public static void RequireValidEncodedDialHex(this string before, string targetMap)
         {
             RequireNonNullOrEmpty(before);
             if (0 != (before.Length % 2))
@@ -195,7 +195,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// </summary>
         /// <param name="before">対象文字列</param>
         /// <param name="targetMap">対象文字列に含まれうる文字集合</param>
-        public static void RequireValidEncodedDialBcd(string before, string targetMap)
+        public static void RequireValidEncodedDialBcd(this string before, string targetMap)
         {
             RequireNonNullOrEmpty(before);
             // Unlike the hex and EX-hex forms, BCD has no even-length rule, and zeros are not
@@ -211,7 +211,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// </summary>
         /// <param name="before">対象文字列</param>
         /// <param name="targetMap">対象文字列に含まれうる文字集合</param>
-        public static void RequireValidEncodedDialExHex(string before, string targetMap)
+        public static void RequireValidEncodedDialExHex(this string before, string targetMap)
         {
             RequireNonNullOrEmpty(before);
             if (0 != (before.Length % 2))
@@ -229,7 +229,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// 指定列挙ニーモニックに割当て済みの値が存在することを検証する。
         /// </summary>
         /// <param name="mnemonic">対象列挙値</param>
-        public static void RequireAssignedCommandMnemonic(Mnemonic mnemonic)
+        public static void RequireAssignedCommandMnemonic(this Mnemonic mnemonic)
         {
             if (mnemonic.IsUndefined())
             {
@@ -242,7 +242,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// </summary>
         /// <param name="before">対象文字列</param>
         /// <param name="mnemonic">ターゲットに指定する列挙</param>
-        public static void RequireHasTargetCommandMnemonic(string before, Mnemonic mnemonic)
+        public static void RequireHasTargetCommandMnemonic(this string before, Mnemonic mnemonic)
         {
             RequireNonNullOrEmpty(before);
             // This is a plain substring match against the upper-cased enum name. It matches
@@ -258,7 +258,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// </summary>
         /// <param name="before">対象文字列</param>
         /// <param name="fields">カンマ分割済みのコマンド応答</param>
-        public static void RequireValidCommandResponse(string before, string[] fields)
+        public static void RequireValidCommandResponse(this string before, string[] fields)
         {
             RequireNonNullOrEmpty(before);
             //【備忘録】応答末尾にカンマが付くのでフィールドなしの場合も要素数1になる
@@ -276,7 +276,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// <param name="prefix">プレフィックス</param>
         /// <param name="packetSizeAreaLength">パケットサイズを表す16進数文字列の長さ</param>
         /// <param name="commandSizeAreaLength">コマンドサイズを表す16進数文字列の長さ</param>
-        public static void RequireValidPacketAndCommandLength(string before, string[] fields, string prefix, int packetSizeAreaLength, int commandSizeAreaLength)
+        public static void RequireValidPacketAndCommandLength(this string before, string[] fields, string prefix, int packetSizeAreaLength, int commandSizeAreaLength)
         {
             RequireNonNullOrEmpty(before);
             // Replace removes the prefix wherever it occurs in fields[0], not only at the start.
@@ -309,7 +309,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// 指定文字列の長さが16文字以内であることを検証する。
         /// </summary>
         /// <param name="before">対象文字列</param>
-        public static void RequireLimitLength(string before)
+        public static void RequireLimitLength(this string before)
         {
             RequireNonNullOrEmpty(before);
             // The limit counts UTF-16 chars, not Shift-JIS bytes. So 16 double-byte characters
@@ -324,7 +324,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// 指定文字列が16進数表現であることを検証する。
         /// </summary>
         /// <param name="before">対象文字列</param>
-        public static void RequireValidHexString(string before)
+        public static void RequireValidHexString(this string before)
         {
             RequireNonNullOrEmpty(before);
             // The string must also fit in an int. Up to 8 hex digits parse ("FFFFFFFF" gives -1),
@@ -340,7 +340,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// 指定文字列が2進数表現であることを検証する。
         /// </summary>
         /// <param name="before">対象文字列</param>
-        public static void RequireValidBinaryString(string before)
+        public static void RequireValidBinaryString(this string before)
         {
             RequireNonNullOrEmpty(before);
             if (!before.All(c => c == '0' || c == '1'))
@@ -354,7 +354,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// </summary>
         /// <typeparam name="T">対象型</typeparam>
         /// <param name="before">対象リスト</param>
-        public static void RequireNonNullOrEmpty<T>(IEnumerable<T> before)
+        public static void RequireNonNullOrEmpty<T>(this IEnumerable<T> before)
         {
             // Count() walks the whole sequence, so a lazy or one-shot enumerable is consumed here.
             if (before == null || before.Count() == 0)
@@ -367,7 +367,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
         /// 文字列が偶数長であることを検証する。
         /// </summary>
         /// <param name="before">対象文字列</param>
-        public static void RequireValidEvenLength(string before)
+        public static void RequireValidEvenLength(this string before)
         {
             RequireNonNullOrEmpty(before);
             if (0 != (before.Length % 2))

@@ -21,7 +21,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.Communication.Sequ
         public DefaultSequencer()
         {
             // All sequencers share the single plugin instance held by ConnectionFinder.
-            _unitConnect = ConnectionFinder.GetConnection(Common.Constants.Constant.ConnectorType.DipSwitch);
+            _unitConnect = ConnectionFinder.GetConnection(Common.Constants.Constant.ConnectorType.Socket);
         }
 
         public ActionResult ReadRequest(ActionArgs actionArgs)

@@ -21,7 +21,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.Communication.Sequ
 
         public Sequencer1010()
         {
-            _unitConnect = ConnectionFinder.GetConnection(Common.Constants.Constant.ConnectorType.DipSwitch);
+            _unitConnect = ConnectionFinder.GetConnection(Common.Constants.Constant.ConnectorType.Socket);
         }
 
         /// <inheritdoc />

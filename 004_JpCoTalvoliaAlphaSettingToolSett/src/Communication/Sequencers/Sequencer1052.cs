@@ -28,7 +28,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.Communication.Sequ
         public Sequencer1052(ICommunicationSequencer decoratee)
         {
             _defaultSequencer = decoratee;
-            _unitConnect = ConnectionFinder.GetConnection(Common.Constants.Constant.ConnectorType.DipSwitch);
+            _unitConnect = ConnectionFinder.GetConnection(Common.Constants.Constant.ConnectorType.Socket);
         }
 
         /// [ReadRequest]

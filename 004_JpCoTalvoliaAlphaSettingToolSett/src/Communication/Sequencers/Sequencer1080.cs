@@ -25,9 +25,9 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.Communication.Sequ
         {
             _defaultSequencer = decoratee;
 
-            // Every command in this class goes through the CNSO connection, fetched once here and
+            // Every command in this class goes through the Socket connection, fetched once here and
             // reused for all steps.
-            _unitConnect = ConnectionFinder.GetConnection(Constant.ConnectorType.CNSO);
+            _unitConnect = ConnectionFinder.GetConnection(Constant.ConnectorType.Socket);
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.Communication.Sequ
         /// </summary>
         public Sequencer2010()
         {
-            _unitConnect = ConnectionFinder.GetConnection(Constant.ConnectorType.CNSO);
+            _unitConnect = ConnectionFinder.GetConnection(Constant.ConnectorType.Socket);
         }
 
         public ActionResult ReadRequest(ActionArgs actionArgs)

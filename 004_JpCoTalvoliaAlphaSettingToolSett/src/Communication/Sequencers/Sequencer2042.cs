@@ -38,7 +38,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.Communication.Sequ
 
             // Only the read path sends commands directly; write and copy go entirely through the
             // wrapped sequencer.
-            _unitConnect = ConnectionFinder.GetConnection(Constant.ConnectorType.CNSO);
+            _unitConnect = ConnectionFinder.GetConnection(Constant.ConnectorType.Socket);
 		}
 
 		/// <summary>

@@ -25,7 +25,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.Communication.Sequ
         /// </summary>
         public Sequencer3022()
         {
-            _unitConnect = ConnectionFinder.GetConnection(Constant.ConnectorType.CNSO);
+            _unitConnect = ConnectionFinder.GetConnection(Constant.ConnectorType.Socket);
         }
 
         public ActionResult ReadRequest(ActionArgs actionArgs)
