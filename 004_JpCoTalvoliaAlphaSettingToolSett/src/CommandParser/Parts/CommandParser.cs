@@ -27,7 +27,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
         /// <summary>
         /// Expects exactly one TLM reply whose data is "0" or "1", and returns that digit as
-        /// RegistCount. Zero or several replies, an unparsable reply, another mnemonic or empty
+        /// RegistCountKind. Zero or several replies, an unparsable reply, another mnemonic or empty
         /// data all give the same ReadWriteFail result.
         /// </summary>
         protected readonly Func<IEnumerable<string>, ActionResult> AnalyzeReadIndividualPhonebookResponse = (IEnumerable<string> responses) =>
@@ -97,7 +97,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
             return new ActionResult(true)
             {
-                Contents = new { RegistCount = registCount }
+                Contents = new { RegistCountKind = registCount }
             };
         };
 
