@@ -163,7 +163,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 
@@ -175,7 +175,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ExtensionNumberIsNothing },
+                    Contents = new { ValidationError = Properties.Resources.ExtensionNumberIsNothing },
                 };
             }
 
@@ -184,7 +184,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 
@@ -193,7 +193,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ExtensionNumberIsReservedNumber },
+                    Contents = new { ValidationError = Properties.Resources.ExtensionNumberIsReservedNumber },
                 };
             }
 
@@ -206,7 +206,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 
@@ -241,7 +241,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 
@@ -251,7 +251,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 
@@ -259,7 +259,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 
@@ -269,7 +269,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.TerminalTypeIsInvalid },
+                    Contents = new { ValidationError = Properties.Resources.TerminalTypeIsInvalid },
                 };
             }
 
@@ -278,7 +278,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.TerminalTypeIsInvalid },
+                    Contents = new { ValidationError = Properties.Resources.TerminalTypeIsInvalid },
                 };
             }
 
@@ -301,7 +301,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 
@@ -311,7 +311,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 
@@ -319,7 +319,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 
@@ -329,7 +329,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.WebDataSettingIsBanned },
+                    Contents = new { ValidationError = Properties.Resources.WebDataSettingIsBanned },
                 };
             }
 
@@ -352,7 +352,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 
@@ -362,7 +362,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 
@@ -370,7 +370,7 @@ public abstract class BaseCommandParser : ICommandParser
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Properties.Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Properties.Resources.ReadWriteFail },
                 };
             }
 

@@ -45,7 +45,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false)
                 {
-                    Contents = new { Message = Resources.ReadWriteFail }
+                    Contents = new { ValidationError = Resources.ReadWriteFail }
                 };
             }
 
@@ -55,7 +55,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false)
                 {
-                    Contents = new { Message = Resources.ReadWriteFail }
+                    Contents = new { ValidationError = Resources.ReadWriteFail }
                 };
             }
             else
@@ -66,7 +66,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false)
                     {
-                        Contents = new { Message = Resources.ReadWriteFail }
+                        Contents = new { ValidationError = Resources.ReadWriteFail }
                     };
                 }
 
@@ -77,7 +77,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false)
                     {
-                        Contents = new { Message = Resources.ReadWriteFail }
+                        Contents = new { ValidationError = Resources.ReadWriteFail }
                     };
                 }
                 else if (contents.Equals(REGIST_COUNT_KIND_STR_800_) || contents.Equals(REGIST_COUNT_KIND_STR_19800_)) // 正常
@@ -90,7 +90,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 { // 組み合わせのコマンド送信異常
                     return new ActionResult(false)
                     {
-                        Contents = new { Message = Resources.ReadWriteFail }
+                        Contents = new { ValidationError = Resources.ReadWriteFail }
                     };
                 }
             }
