@@ -67,5 +67,17 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.Common.Properties
 
         /// <summary>入力できない文字が含まれています。</summary>
         public static string NotPossibleToEnterCharacterOfHalfWidth => ResourceManager.GetString(nameof(NotPossibleToEnterCharacterOfHalfWidth), Culture);
+
+        /// <summary>IPアドレスとユーザーを入力してください。</summary>
+        public static string LoginInputNotEntered => ResourceManager.GetString(nameof(LoginInputNotEntered), Culture);
+
+        /// <summary>ログインに失敗しました。</summary>
+        public static string LoginFailed => ResourceManager.GetString(nameof(LoginFailed), Culture);
+
+        /// <summary>対応していない本体のバージョンです。</summary>
+        public static string SystemVersionIsNotSupported => ResourceManager.GetString(nameof(SystemVersionIsNotSupported), Culture);
+
+        /// <summary>本体に接続できません。IPアドレスを確認してください。</summary>
+        public static string UnitConnectionFailed => ResourceManager.GetString(nameof(UnitConnectionFailed), Culture);
     }
 }

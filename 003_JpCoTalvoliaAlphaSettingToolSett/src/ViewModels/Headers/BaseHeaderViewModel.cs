@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.Constants;
-using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.ViewModels.Common;
 
 namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.ViewModels.Headers
 {
