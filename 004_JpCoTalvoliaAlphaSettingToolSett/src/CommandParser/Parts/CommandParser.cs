@@ -383,7 +383,9 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                                         {
                                             // A supported version moves on to the next reply. With
                                             // four replies this leaves the loop, and success is
-                                            // returned below.
+                                            // returned below. The series ("NXL", "NX2L") is handed
+                                            // on for the terminal-type name lookups.
+                                            Constant.TerminalInfo.CurrentSystemType = (Constant.SystemType)Enum.Parse(typeof(Constant.SystemType), systemVersion.Split(' ')[0]);
                                             continue;
                                         } 
                                         else 
