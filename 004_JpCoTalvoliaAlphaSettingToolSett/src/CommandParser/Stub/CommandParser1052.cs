@@ -2,6 +2,7 @@ using Jp.Co.Talvolia.Alpha.SettingTool.Common.Dto;
 using Jp.Co.Talvolia.Alpha.SettingToolControl.Dto;
 using System;
 using System.Collections.Generic;
+using static System.Tuple;
 
 namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Stub
 {

@@ -3,6 +3,7 @@ using Jp.Co.Talvolia.Alpha.SettingToolControl.Dto;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using static System.Tuple;
 
 namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Stub
 {
