@@ -231,13 +231,18 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.Pages
         #region 読み込み完了後の画面反映
 
         /// <summary>
-        /// Raised when a read completes. Refills all four lists from the view model and unlocks the
-        /// editing controls.
+        /// Raised when a read completes. A successful read refills all four lists from the view
+        /// model and unlocks the editing controls; a failed one only re-enables the page.
         /// </summary>
         private void UpdateOnFinishReading(bool result)
         {
             Action invoke = () =>
             {
+                if (!result)
+                {
+                    Enabled = true;
+                    return;
+                }
                 Message.Text = _viewModel.Message;
                 // SendRadio and DoNotSendRadio share a container, so checking DoNotSendRadio
                 // unchecks SendRadio. The net effect is that SendRadio is checked exactly when

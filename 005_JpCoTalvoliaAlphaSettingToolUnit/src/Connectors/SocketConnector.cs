@@ -84,7 +84,8 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.UnitConnect.Connectors
             try {
                 // 接続処理　1秒応答待ち
                 // 1秒待っても接続できない場合は、エラーとする
-                if (!_socket.BeginConnect(_remoteEndPoint, null, null).AsyncWaitHandle.WaitOne(1000, true))
+                var connecting = _socket.BeginConnect(_remoteEndPoint, null, null);
+                if (!connecting.AsyncWaitHandle.WaitOne(1000, true))
                 {
                     _socket.Close();
                     _socket.Dispose();
@@ -92,6 +93,8 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.UnitConnect.Connectors
                     // error.
                     throw new SettingToolBusinessException("", new SocketException());
                 }
+                // 接続拒否（待受なし）はここでSocketExceptionとなる
+                _socket.EndConnect(connecting);
             }
             catch {
                 throw;

@@ -152,8 +152,6 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool
         private void ClosePage()
         {
             PagePanel.Controls.Cast<Control>().ToList().ForEach(control => control.Dispose());
-            // 同じ項目を再度選択した場合も画面を開けるよう、選択を外す
-            MenuTreeView.SelectedNode = null;
         }
 
         /// <summary>
@@ -192,6 +190,8 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool
             if (!isLogin)
             {
                 ClosePage();
+                // 再ログイン後に同じ項目を選択しても画面を開けるよう、選択を外す
+                MenuTreeView.SelectedNode = null;
             }
         }
 
