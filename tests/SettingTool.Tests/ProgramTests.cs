@@ -90,6 +90,22 @@ namespace SettingTool.Tests
             }
         }
 
+        [Theory]
+        [InlineData("301", null, nameof(Resources.ExtensionNumberIsNothing))]
+        [InlineData("301", @"{""match"":""SDR 401,*"",""data"":""0100""}", nameof(Resources.ExtensionNumberIsReservedNumber))]
+        [InlineData("201", @"{""match"":""SDR 811,188,1,*"",""data"":""00""}", nameof(Resources.WebDataSettingIsBanned))]
+        [InlineData("205", null, nameof(Resources.TerminalTypeIsInvalid))]
+        public void Screen1130ReadReportsWhatTheUnitRefuses(string extension, string rule, string message)
+        {
+            using (UnitSession.LogIn(RulesWith(rule == null ? new string[0] : new[] { rule })))
+            {
+                var vm = new ViewModel1130(UnitSession.Controller) { ExtensionNumber = extension, Password = "1234" };
+
+                Assert.False(Finish(vm, vm.Read));
+                Assert.Equal(Resources.ResourceManager.GetString(message), vm.ValidationError);
+            }
+        }
+
         [Fact]
         public void WindowLogsInWithAddressAndUser()
         {
