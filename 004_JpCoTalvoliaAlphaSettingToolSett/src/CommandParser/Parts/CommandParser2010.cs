@@ -102,7 +102,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         private readonly Func<IEnumerable<string>, ActionResult> AnalyzeReadExtensionNumberResponse = responses =>
         {
             if (responses.Count() == 0)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             string extensionNumber = string.Empty;
             // Only the first response is examined, and any further ones are ignored.
@@ -115,7 +115,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 return new ActionResult(true) { Contents = new { BusinessError = Resources.ExtensionNumberIsNothing } };
 
             if(terNo0Command != Mnemonic.SDR)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             // Field 1 of the "/"-separated reply is read as big-endian hex and must be a basic
             // extension number. Any other value is rejected as reserved.
@@ -125,7 +125,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
             extensionNumber = terNo0Responses.Unchain("/").ElementAtOrDefault(3);
             if (string.IsNullOrEmpty(extensionNumber))
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             // Field 3 holds the extension's TEN as little-endian hex and is turned into decimal
             // text, which later steps read under the key "TEN".
             extensionNumber = extensionNumber.ParseHex<Int32>(Endian.Little).ToString();
@@ -136,14 +136,14 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         private readonly Func<IEnumerable<string>, ActionResult> AnalyzeReadWebSettingResponse = responses =>
         {
             if (responses.Count() == 0)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             var (hasResponse, terNo0Command, terNo0Responses) = responses.FirstOrDefault().Unwrap();
             if(!hasResponse)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             if(terNo0Command != Mnemonic.SDR)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             // Flag 7 in the ascending-order bit list decoded from the hex reply must be set, or
             // web data setting is treated as banned.
@@ -155,16 +155,16 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         private readonly Func<IEnumerable<string>, ActionResult> AnalyzeReadTerminalTypeResponse = responses =>
         {
             if (responses.Count() == 0)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             string terType = string.Empty;
             var (hasResponse, terNo0Command, terNo0Responses) = responses.FirstOrDefault().Unwrap();
 
             if (!hasResponse)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             if (terNo0Command != Mnemonic.SDR)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             // An empty reply counts as an invalid terminal type, not a system error, so the
             // emptiness check further down never triggers once this one has passed.
@@ -178,7 +178,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 return new ActionResult(false) { Contents = new { BusinessError = Resources.TerminalTypeIsInvalid } };
 
             if (string.IsNullOrEmpty(terNo0Responses))
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             // The stored TerminalCode is the reply's hex parsed as one integer and written in
             // decimal, so "1A" is stored as "26". The write command copies it unchanged.
             terType = Convert.ToInt32(terNo0Responses, 16).ToString();
@@ -187,19 +187,19 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         private readonly Func<IEnumerable<string>, ActionResult> AnalyzeReadTerminalNameResponse = responses =>
         {
             if (responses.Count() == 0)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             string terType = string.Empty;
             var (hasResponse, terNo0Command, terNo0Responses) = responses.FirstOrDefault().Unwrap();
 
             if (!hasResponse)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             if (terNo0Command != Mnemonic.SDR)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             if (string.IsNullOrEmpty(terNo0Responses))
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             // The name arrives as Shift_JIS code bytes, and trailing NUL padding is trimmed off.
             terType = terNo0Responses.FromSJISCodes().TrimEnd("\0".ToCharArray());
             return new ActionResult(true) { Contents = new { TerminalName = terType } };
@@ -208,16 +208,16 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         private readonly Func<IEnumerable<string>, ActionResult> AnalyzeWriteNewExtensionNumberResponse = responses =>
         {
             if (responses.Count() == 0)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             var (hasResponse, terNo0Command, terNo0Responses) = responses.FirstOrDefault().Unwrap();
             if (!hasResponse)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             // A successful write is judged only by the reply's mnemonic being ATE. Its content is
             // not inspected.
             if (terNo0Command != Mnemonic.ATE)
-                return new ActionResult(false) { Contents = new { SystemError = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
 
             return new ActionResult(true);
         };
