@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
+using Jp.Co.Talvolia.Alpha.SettingTool.Common.Constants;
 using Jp.Co.Talvolia.Alpha.SettingTool.Common.Properties;
 using Xunit;
 
@@ -12,6 +15,9 @@ namespace SettingTool.Tests
     {
         /// <summary>The requests of the job, without the four of the login.</summary>
         private static List<string> Job(UnitSession s) => s.Requests.Skip(4).ToList();
+
+        /// <summary>Text as the unit carries it: the hex of its Shift_JIS bytes.</summary>
+        private static string Sjis(string text) => BitConverter.ToString(Encoding.GetEncoding("Shift_JIS").GetBytes(text)).Replace("-", "");
 
         // Extension 201 is TEN 10 (a basic extension), Web setting allowed, an NX-24IPTEL (C9).
         private const string Extension201 =
@@ -79,6 +85,91 @@ namespace SettingTool.Tests
                 Assert.False(r.Result);
                 Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
                 Assert.Equal(new[] { "SDR 401,020A01,1-4,1", "SDR 811,188,1,010" }, Job(s));
+            }
+        }
+
+        // 2020: extension 201 on an NX-IPｺｰﾄﾞﾚｽ (C3, 8 line keys); LKS records are "TEN,key-type-..-ring(5)-..".
+        private const string Lks1 = "10,1-1-0-0-0-3-0-0";
+        private const string Lks2 = "10,2-2-0-0-0-0-0-0";
+
+        private const string Extension201OnCordless =
+            @"{""match"":""SDR 401,020A01,1-4,1"",""data"":""020A01/01/0000/0A00""},
+              {""match"":""SDR 811,188,1,*"",""data"":""01""},
+              {""match"":""SDR 136,1,1,10"",""data"":""C3""}";
+
+        // LKS writes carry two comma fields, which the stand-in takes for reads unless a rule answers them.
+        private const string LksWrites = @"{""match"":""LKS *-*"",""data"":""""}";
+
+        [Fact]
+        public void Read2020_GivesTheLineKeysWithTheirRingNumbers()
+        {
+            using (var s = UnitSession.LogIn(Extension201OnCordless,
+                @"{""match"":""LKS 10,1"",""data"":""" + Lks1 + @"""}",
+                @"{""match"":""LKS 10,2"",""data"":""10,2-2-0-0-0-9-0-0""}",
+                @"{""match"":""LKS 10,*"",""data"":""10,3-0-0-0-0-0-0-0""}"))
+            {
+                var r = s.Read("2020", new { ExtensionNumber = "201" });
+
+                Assert.True(r.Result);
+                Assert.Equal(Constant.TerminalType.NX_IP_CODELESS, r.GetValue<Constant.TerminalType>("TerminalTypeForCommand"));
+                Assert.Equal(new List<int> { 1, 2, 0, 0, 0, 0, 0, 0 }, r.GetValue("LineKeyTypeRelatedDatas"));
+                Assert.Equal(new List<int> { 3, 0, 0, 0, 0, 0, 0, 0 }, r.GetValue("LineKeyRingNumberRelatedDatas"));
+                Assert.Equal(new List<string> { Lks1, "10,2-2-0-0-0-9-0-0" }, r.GetValue("ReceivedCommandParamsOfLineKeys"));
+                Assert.Equal(new[] { "SDR 401,020A01,1-4,1", "SDR 811,188,1,10", "SDR 136,1,1,10", "SDR 136,1,1,10" }
+                    .Concat(Enumerable.Range(1, 8).Select(k => "LKS 10," + k)), Job(s));
+            }
+        }
+
+        [Fact]
+        public void Write2020_WritesTheRingNumberIntoEachLineKey()
+        {
+            using (var s = UnitSession.LogIn(Extension201OnCordless, LksWrites))
+            {
+                var r = s.Write("2020", new
+                {
+                    ExtensionNumber = "201",
+                    LineKeyNumberDatas = new List<int> { 5, 6 },
+                    ReceivedCommandParamsOfLineKeys = new List<string> { Lks1, Lks2 },
+                });
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "SDR 401,020A01,1-4,1", "SDR 811,188,1,10", "SDR 136,1,1,10",
+                    "LKS 10,1-1-0-0-0-5-0-0", "LKS 10,2-2-0-0-0-6-0-0" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Copy2020_WritesTheLineKeysOfTheSourceToTheDestination()
+        {
+            using (var s = UnitSession.LogIn(LksWrites,
+                @"{""match"":""SDR 401,020A02,1-4,1"",""data"":""020A02/01/0000/0B00""},
+                  {""match"":""SDR 811,188,1,11"",""data"":""01""},
+                  {""match"":""SDR 136,1,1,11"",""data"":""C3""}"))
+            {
+                var r = s.Copy("2020", new
+                {
+                    DestinationExtensionNumber = "202",
+                    TerminalTypeForCommand = Constant.TerminalType.NX_IP_CODELESS,
+                    LineKeyNumberDatas = new List<int> { 5, 6 },
+                    ReceivedCommandParamsOfLineKeys = new List<string> { Lks1, Lks2 },
+                });
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "SDR 401,020A02,1-4,1", "SDR 811,188,1,11", "SDR 136,1,1,11",
+                    "LKS 11,1-1-0-0-0-5-0-0", "LKS 11,2-2-0-0-0-6-0-0" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Read2020_TerminalNotUsableOnTheScreenIsInvalid()
+        {
+            using (var s = UnitSession.LogIn(@"{""match"":""SDR 136,1,1,10"",""data"":""F1""}", Extension201OnCordless))
+            {
+                var r = s.Read("2020", new { ExtensionNumber = "201" });
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.TerminalTypeIsInvalid, r.GetValue<string>("ValidationError"));
+                Assert.Equal(new[] { "SDR 401,020A01,1-4,1", "SDR 811,188,1,10", "SDR 136,1,1,10" }, Job(s));
             }
         }
     }

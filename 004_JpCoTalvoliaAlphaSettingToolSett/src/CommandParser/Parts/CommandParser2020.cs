@@ -100,11 +100,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                TerminalType terminalType = TerminalType.Undefined;
                if (responses.Count() == 0)
                {
-                   return new ActionResult(isSuccess: false)
+                   return new ActionResult(result: false)
                    {
                        Contents = new
                        {
-                           ErrorMessage = Common.Properties.Resources.ReadWriteFail
+                           ValidationError = Common.Properties.Resources.ReadWriteFail
                        }
                    };
                }
@@ -113,11 +113,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                var (isSuccess0, mnemonic0, sdrParameter) = responses.FirstOrDefault().Unwrap();
                if (!isSuccess0)
                {
-                   return new ActionResult(isSuccess: false)
+                   return new ActionResult(result: false)
                    {
                        Contents = new
                        {
-                           ErrorMessage = Common.Properties.Resources.ReadWriteFail
+                           ValidationError = Common.Properties.Resources.ReadWriteFail
                        }
                    };
                }
@@ -126,22 +126,22 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                // type.
                if (mnemonic0 != Mnemonic.SDR)
                {
-                   return new ActionResult(isSuccess: false)
+                   return new ActionResult(result: false)
                    {
                        Contents = new
                        {
-                           ErrorMessage = Common.Properties.Resources.ReadWriteFail
+                           ValidationError = Common.Properties.Resources.ReadWriteFail
                        }
                    };
                }
 
                if (string.IsNullOrEmpty(sdrParameter))
                {
-                   return new ActionResult(isSuccess: false)
+                   return new ActionResult(result: false)
                    {
                        Contents = new
                        {
-                           ErrorMessage = Common.Properties.Resources.TerminalTypeIsInvalid
+                           ValidationError = Common.Properties.Resources.TerminalTypeIsInvalid
                        }
                    };
                }
@@ -151,11 +151,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                if (!(sdrParameter.ParseHex<uint>(Endian.Big)
                    .ToTerminalType().IsExist()))
                {
-                   return new ActionResult(isSuccess: false)
+                   return new ActionResult(result: false)
                    {
                        Contents = new
                        {
-                           ErrorMessage = Common.Properties.Resources.TerminalTypeIsInvalid
+                           ValidationError = Common.Properties.Resources.TerminalTypeIsInvalid
                        }
                    };
                }
@@ -171,21 +171,21 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
                if (!terminalType.CanUseOnView("2020"))
                {
-                   return new ActionResult(isSuccess: false)
+                   return new ActionResult(result: false)
                    {
                        Contents = new
                        {
-                           ErrorMessage = Common.Properties.Resources.TerminalTypeIsInvalid
+                           ValidationError = Common.Properties.Resources.TerminalTypeIsInvalid
                        }
                    };
                }
 
-               return new ActionResult(isSuccess: true)
+               return new ActionResult(result: true)
                {
                    Contents = new
                    {
                        ConnectedTerminalTypeName = terminalTypeName,
-                       ConnectedTerminalType = terminalType,
+                       TerminalTypeForCommand = terminalType,
                    },
                };
            };
@@ -201,11 +201,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
               // analyzers, which report a read failure.
               if (responses.Count() == 0)
               {
-                  return new ActionResult(isSuccess: false)
+                  return new ActionResult(result: false)
                   {
                       Contents = new
                       {
-                          ErrorMessage = Common.Properties.Resources.TerminalTypeIsInvalid
+                          ValidationError = Common.Properties.Resources.TerminalTypeIsInvalid
                       }
                   };
               }
@@ -220,22 +220,22 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                   var (isSuccess, mnemonic, ringParam) = response.Unwrap();
                   if (!isSuccess)
                   {
-                      return new ActionResult(isSuccess: false)
+                      return new ActionResult(result: false)
                       {
                           Contents = new
                           {
-                              ErrorMessage = Common.Properties.Resources.ReadWriteFail
+                              ValidationError = Common.Properties.Resources.ReadWriteFail
                           }
                       };
                   }
 
                   if (mnemonic != Mnemonic.LKS)
                   {
-                      return new ActionResult(isSuccess: false)
+                      return new ActionResult(result: false)
                       {
                           Contents = new
                           {
-                              ErrorMessage = Common.Properties.Resources.ReadWriteFail
+                              ValidationError = Common.Properties.Resources.ReadWriteFail
                           }
                       };
                   }
@@ -269,16 +269,16 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
               if (isContainsValidSettingValueOnOrigin)
               {
-                  return new ActionResult(isSuccess: false)
+                  return new ActionResult(result: false)
                   {
                       Contents = new
                       {
-                          ErrorMessage = Common.Properties.Resources.ValidLineKeyISNothingOnSpecifiedTerminal
+                          ValidationError = Common.Properties.Resources.ValidLineKeyISNothingOnSpecifiedTerminal
                       }
                   };
               }
 
-              return new ActionResult(isSuccess: true)
+              return new ActionResult(result: true)
               {
                   Contents = new
                   {
@@ -298,11 +298,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
           {
               if (responses.Count() == 0)
               {
-                  return new ActionResult(isSuccess: false)
+                  return new ActionResult(result: false)
                   {
                       Contents = new
                       {
-                          ErrorMessage = Common.Properties.Resources.ReadWriteFail
+                          ValidationError = Common.Properties.Resources.ReadWriteFail
                       }
                   };
               }
@@ -312,28 +312,28 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                   var (isSuccess, mnemonic, ringParam) = response.Unwrap();
                   if (!isSuccess)
                   {
-                      return new ActionResult(isSuccess: false)
+                      return new ActionResult(result: false)
                       {
                           Contents = new
                           {
-                              ErrorMessage = Common.Properties.Resources.ReadWriteFail
+                              ValidationError = Common.Properties.Resources.ReadWriteFail
                           }
                       };
                   }
 
                   if (mnemonic != Mnemonic.LKS)
                   {
-                      return new ActionResult(isSuccess: false)
+                      return new ActionResult(result: false)
                       {
                           Contents = new
                           {
-                              ErrorMessage = Common.Properties.Resources.ReadWriteFail
+                              ValidationError = Common.Properties.Resources.ReadWriteFail
                           }
                       };
                   }
               }
 
-              return new ActionResult(isSuccess: true);
+              return new ActionResult(result: true);
           };
         /// <summary>
         /// コンストラクタ
@@ -344,34 +344,34 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // step 4 doing the key ring write.
             _readCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>()
   {
-                { "1", MakeReadExtensionNumberCommand},
-                { "2", MakeReadExtensionTypeKeyCommand },
-                { "3", MakeReadTerminalTypeCommand },
-                { "4", MakeReadTerminalTypeExtCommand },
+                { "1", MakeReadSourceExtensionNumberCommand},
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
+                { "4", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                 { "5", MakeReadLineKeyRingCommand },
   };
 
             _readResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>()
   {
-                { "1", AnalyzeReadResult},
-                { "2", AnalyzeWriteResult},
+                { "1", ParseReadExtensionNumberResult},
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult},
                 { "3", AnalyzeReadTerminalTypeExtResponse},
-                { "4", AnalyzeReadTerminalTypeExtResult },
+                { "4", ParseReadTypeOfTerminalResult },
                 { "5", AnalyzeReadLineKeyRingResponse },
   };
 
             _writeCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>()
   {
-                { "1", MakeReadExtensionNumberCommand},
-                { "2", MakeReadExtensionTypeKeyCommand },
-                { "3", MakeReadTerminalTypeCommand },
+                { "1", MakeReadSourceExtensionNumberCommand},
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                 { "4", MakeWriteLineKeyRingCommand },
   };
 
             _writeResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>()
   {
-                { "1", AnalyzeReadResult},
-                { "2", AnalyzeWriteResult},
+                { "1", ParseReadExtensionNumberResult},
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult},
                 { "3", AnalyzeReadTerminalTypeExtResponse},
                 { "4", AnalyzeWriteLineKeyRingResponse},
   };
@@ -381,15 +381,15 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             _copyCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>()
   {
                 { "1", MakeReadDestinationExtensionNumberCommand },
-                { "2", MakeReadExtensionTypeKeyCommand },
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
                 { "3", MakeReadTerminalTypeCommandForCopy },
                 { "4", MakeWriteLineKeyRingCommand },
   };
 
             _copyResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>()
   {
-                { "1", AnalyzeReadResult},
-                { "2", AnalyzeWriteResult},
+                { "1", ParseReadExtensionNumberResult},
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult},
                 { "3", AnalyzeReadTerminalTypeExtResponseForCopy },
                 { "4", AnalyzeWriteLineKeyRingResponse},
   };
@@ -430,11 +430,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             TerminalType terminalType = TerminalType.Undefined;
             if (responses.Count() == 0)
             {
-                return new ActionResult(isSuccess: false)
+                return new ActionResult(result: false)
                 {
                     Contents = new
                     {
-                        ErrorMessage = Common.Properties.Resources.ReadWriteFail
+                        ValidationError = Common.Properties.Resources.ReadWriteFail
                     }
                 };
             }
@@ -443,33 +443,33 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             var (isSuccess0, mnemonic0, sdrParameter) = responses.FirstOrDefault().Unwrap();
             if (!isSuccess0)
             {
-                return new ActionResult(isSuccess: false)
+                return new ActionResult(result: false)
                 {
                     Contents = new
                     {
-                        ErrorMessage = Common.Properties.Resources.ReadWriteFail
+                        ValidationError = Common.Properties.Resources.ReadWriteFail
                     }
                 };
             }
 
             if (mnemonic0 != Mnemonic.SDR)
             {
-                return new ActionResult(isSuccess: false)
+                return new ActionResult(result: false)
                 {
                     Contents = new
                     {
-                        ErrorMessage = Common.Properties.Resources.ReadWriteFail
+                        ValidationError = Common.Properties.Resources.ReadWriteFail
                     }
                 };
             }
 
             if (string.IsNullOrEmpty(sdrParameter))
             {
-                return new ActionResult(isSuccess: false)
+                return new ActionResult(result: false)
                 {
                     Contents = new
                     {
-                        ErrorMessage = Common.Properties.Resources.TerminalTypeIsInvalid
+                        ValidationError = Common.Properties.Resources.TerminalTypeIsInvalid
                     }
                 };
             }
@@ -477,11 +477,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             if (!(sdrParameter.ParseHex<uint>(Endian.Big)
                 .ToTerminalType().IsExist()))
             {
-                return new ActionResult(isSuccess: false)
+                return new ActionResult(result: false)
                 {
                     Contents = new
                     {
-                        ErrorMessage = Common.Properties.Resources.TerminalTypeIsInvalid
+                        ValidationError = Common.Properties.Resources.TerminalTypeIsInvalid
                     }
                 };
             }
@@ -497,11 +497,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
             if (!terminalType.CanUseOnView("2020"))
             {
-                return new ActionResult(isSuccess: false)
+                return new ActionResult(result: false)
                 {
                     Contents = new
                     {
-                        ErrorMessage = Common.Properties.Resources.TerminalTypeIsInvalid
+                        ValidationError = Common.Properties.Resources.TerminalTypeIsInvalid
                     }
                 };
             }
@@ -514,17 +514,17 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
             if (originLineKeyQuantity != destLineKeyQuantity)
             {
-                return new ActionResult(isSuccess: false)
+                return new ActionResult(result: false)
                 {
                     Contents = new
                     {
-                       ErrorMessage = Common.Properties.Resources.TerminalTypeIsInvalid
+                       ValidationError = Common.Properties.Resources.TerminalTypeIsInvalid
                     }
                 };
             }
             
 
-            return new ActionResult(isSuccess: true)
+            return new ActionResult(result: true)
             {
                 Contents = new
                 {
