@@ -172,5 +172,54 @@ namespace SettingTool.Tests
                 Assert.Equal(new[] { "SDR 401,020A01,1-4,1", "SDR 811,188,1,10", "SDR 136,1,1,10" }, Job(s));
             }
         }
+
+        // 2030: SDR 206 is the hold tone (external), SDR 207 x = 1..64 the sources (internal).
+        private static IEnumerable<string> Entries207(string format) => Enumerable.Range(1, 64).Select(x => string.Format(format, x));
+
+        [Fact]
+        public void Read2030_GivesTheHoldToneAndItsSource()
+        {
+            using (var s = UnitSession.LogIn(
+                @"{""match"":""SDR 101,1,1,1"",""data"":""00""},
+                  {""match"":""SDR 207,*,1,1"",""data"":""01""},
+                  {""match"":""SDR 206,1,1,1"",""data"":""03""}"))
+            {
+                var r = s.Read("2030");
+
+                Assert.True(r.Result);
+                Assert.Equal("03", r.GetValue<string>("HoryuSound"));
+                Assert.Equal("01", r.GetValue<string>("SoundSource"));
+                Assert.Equal(new[] { "SDR 101,1,1,1" }.Concat(Entries207("SDR 207,{0},1,1")).Concat(new[] { "SDR 206,1,1,1" }), Job(s));
+            }
+        }
+
+        [Fact]
+        public void Write2030_WritesTheHoldToneAndTheSourceOfEveryEntry()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write("2030", new { HoryuSound = "03", SoundSource = "01" });
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "SDW 206,1,1,1,03" }.Concat(Entries207("SDW 207,{0},1,1,01")), Job(s));
+            }
+        }
+
+        [Fact]
+        public void Read2030_AutoAnnouncementOnAnEntryCannotBeChanged()
+        {
+            using (var s = UnitSession.LogIn(
+                @"{""match"":""SDR 207,5,1,1"",""data"":""02""},
+                  {""match"":""SDR 207,*,1,1"",""data"":""01""},
+                  {""match"":""SDR 101,1,1,1"",""data"":""00""},
+                  {""match"":""SDR 206,1,1,1"",""data"":""03""}"))
+            {
+                var r = s.Read("2030");
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.NotChangeExternalError, r.GetValue<string>("ValidationError"));
+                Assert.Equal(66, Job(s).Count);
+            }
+        }
     }
 }
