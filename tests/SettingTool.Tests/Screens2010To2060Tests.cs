@@ -221,5 +221,57 @@ namespace SettingTool.Tests
                 Assert.Equal(66, Job(s).Count);
             }
         }
+
+        // 2041: group names (912), lamp colours (917), melody names (145), display colours (919).
+        [Fact]
+        public void Read2041_GivesTheGroupsUnderTheNamesTheWriteReads()
+        {
+            var names = Enumerable.Range(1, 10).Select(i => "G" + i).ToList();
+            using (var s = UnitSession.LogIn(
+                @"{""match"":""SDR 912,1,1-10,1"",""data"":""" + string.Join("/", names.Select(Sjis)) + @"""},
+                  {""match"":""SDR 917,1,1-10,1"",""data"":""01/02/03/04/05/06/07/08/09/10""},
+                  {""match"":""SDR 145,8,1-8,1"",""data"":""" + Sjis("M1") + "/" + Sjis("M2") + @"""},
+                  {""match"":""SDR 919,1,1-10,1"",""data"":""00/01/02/03/04/05/06/07/08/0A""}"))
+            {
+                var r = s.Read("2041");
+
+                Assert.True(r.Result);
+                Assert.Equal(names, r.GetValue("GroupNames"));
+                Assert.Equal(Enumerable.Range(1, 10).ToList(), r.GetValue("LampColors"));
+                Assert.Equal(new List<int> { 0, 1, 2, 3, 4, 5, 6, 7, 8, 10 }, r.GetValue("RingtoneColors"));
+                Assert.Equal(new List<string> { "M1", "M2" }, r.GetValue("ringtoneMelodyNames"));
+                Assert.Equal(new[] { "SDR 912,1,1-10,1", "SDR 917,1,1-10,1", "SDR 145,8,1-8,1", "SDR 919,1,1-10,1" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Write2041_WritesNamesLampsAndColours()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write("2041", new
+                {
+                    GroupNames = new List<string> { "A", "", "B" },
+                    LampColors = new List<int> { 1, 2, 10 },
+                    RingtoneColors = new List<int> { 0, 10, 255 },
+                });
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "SDW 912,1,1-10,1,41//42", "SDW 917,1,1-10,1,01/02/10", "SDW 919,1,1-10,1,00/0A/FF" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Read2041_FailedReplyIsAValidationError()
+        {
+            using (var s = UnitSession.LogIn(@"{""match"":""SDR 912,1,1-10,1"",""data"":""" + Sjis("G1") + @"""}"))
+            {
+                var r = s.Read("2041");
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+                Assert.Equal(new[] { "SDR 912,1,1-10,1", "SDR 917,1,1-10,1" }, Job(s));
+            }
+        }
     }
 }

@@ -80,7 +80,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false)
                 {
-                     Contents = new { Resources.ReadWriteFail },
+                     Contents = new { ValidationError = Resources.ReadWriteFail },
                 };
             }
 
@@ -99,14 +99,14 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false)
                     {
-                        Contents = new { Resources.ReadWriteFail },
+                        Contents = new { ValidationError = Resources.ReadWriteFail },
                     };
                 }
                 else if (mnemonic != Mnemonic.SDR)
                 {
                     return new ActionResult(false)
                     {
-                        Contents = new { Resources.ReadWriteFail },
+                        Contents = new { ValidationError = Resources.ReadWriteFail },
                     };
                 }
 
@@ -143,7 +143,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
             return new ActionResult(true)
             {
-                Contents = new { groupNames, lampColors, ringtoneColors, ringtoneMelodyNames, ringtoneIds }
+                Contents = new { GroupNames = groupNames, LampColors = lampColors, RingtoneColors = ringtoneColors, ringtoneMelodyNames, ringtoneIds }
             };
         };
 
@@ -155,7 +155,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false)
                 {
-                    Contents = new { Resources.ReadWriteFail },
+                    Contents = new { ValidationError = Resources.ReadWriteFail },
                 };
             }
 
@@ -166,14 +166,14 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false)
                     {
-                        Contents = new { Resources.ReadWriteFail },
+                        Contents = new { ValidationError = Resources.ReadWriteFail },
                     };
                 }
                 else if (mnemonic != Mnemonic.SDW)
                 {
                     return new ActionResult(false)
                     {
-                        Contents = new { Resources.ReadWriteFail },
+                        Contents = new { ValidationError = Resources.ReadWriteFail },
                     };
                 }
             }
