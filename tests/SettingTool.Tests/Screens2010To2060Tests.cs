@@ -273,5 +273,64 @@ namespace SettingTool.Tests
                 Assert.Equal(new[] { "SDR 912,1,1-10,1", "SDR 917,1,1-10,1" }, Job(s));
             }
         }
+
+        // 2042: a record is name (40 hex), kind (24), use type (2), four dials (32 each), eight pause bytes (2 each).
+        private static readonly string Record2042 = "41".PadRight(40, '0') + "42".PadRight(24, '0') + "01" + "12A".PadRight(32, '0')
+            + new string('0', 96) + "0A000000" + "02010101";
+
+        [Fact]
+        public void Read2042_GivesGroupNamesAndTheEightHundredEntries()
+        {
+            using (var s = UnitSession.LogIn(
+                @"{""match"":""SDR 912,1,1-10,1"",""data"":""" + Sjis("G1") + string.Concat(Enumerable.Repeat("/00000000", 9)) + @"""},
+                  {""match"":""TLB 0,0,*"",""data"":""" + string.Join("/", Enumerable.Repeat(Record2042, 4)) + @"""}"))
+            {
+                var r = s.Read("2042");
+
+                Assert.True(r.Result);
+                Assert.Equal(0, r.GetValue<int>("RegistCountKind"));
+                Assert.Equal(new[] { "G1" }.Concat(Constant.GroupNames.Skip(1).Take(9)), r.GetValue("GroupNames") as List<string>);
+                var entries = r.GetValue("MemoryInfoList") as List<(string, string, string, string, string, string, string, string,
+                    string, string, string, string, string, string, string, string)>;
+                Assert.Equal(800, entries.Count);
+                Assert.Equal(("0", "A", "B", "1", "120", "", "", "", "10", "0", "0", "0", "2", "1", "1", "1"), entries[0]);
+                var job = Job(s);
+                Assert.Equal(new[] { "TLM", "SDR 912,1,1-10,1", "TLB 0,0,1-4,000", "TLB 0,0,5-8,000" }, job.Take(4));
+                Assert.Equal("TLB 0,0,797-800,000", job.Last());
+                Assert.Equal(202, job.Count);
+            }
+        }
+
+        [Fact]
+        public void Write2042_WritesEachEntryWithTlb()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write("2042", new
+                {
+                    MemoryInfoList = new List<(string, string, string, string, string, string, string, string,
+                        string, string, string, string, string, string, string, string)>
+                    {
+                        ("1", "A", "B", "1", "120", "", "", "", "10", "0", "0", "0", "2", "1", "1", "1"),
+                    },
+                });
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "TLB 0,1,1,000," + Record2042 }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Read2042_FailedRegistrationCountKindStopsTheRead()
+        {
+            using (var s = UnitSession.LogIn(@"{""match"":""TLM"",""status"":""NAK""}"))
+            {
+                var r = s.Read("2042");
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+                Assert.Equal(new[] { "TLM" }, Job(s));
+            }
+        }
     }
 }

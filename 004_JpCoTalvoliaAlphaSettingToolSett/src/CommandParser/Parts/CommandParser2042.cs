@@ -223,14 +223,14 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     };
                 }
 
-                body.Unchain().ToList().ForEach(p => {
+                body.Unchain("/").ToList().ForEach(p => {
                         // Each record is a fixed-width hex string: 40 chars of name, 24 of type, 2
                         // of use type, four 32-char dial fields at offsets 66, 98, 130 and 162,
                         // then eight 2-char pause bytes from 194 to 209. A record shorter than 210
                         // chars makes Substring throw.
                         var memoryInfo = p.Substring(0,40).FromSJISCodes().TrimEnd("\0".ToCharArray());
                         var memoryType = p.Substring(40,24).FromSJISCodes().TrimEnd("\0".ToCharArray());
-                        var memoryUseType = p.Substring(64,2).ToHex(1);
+                        var memoryUseType = p.Substring(64,2).ToHex<Int32>(1);
                         // Every '0' is removed, both the padding and any inner zero. This works
                         // because a dialed "0" travels encoded as "A", so a real digit never turns
                         // into a '0' here.
@@ -336,7 +336,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 }
 
                 var dialGroupNameList =
-                    body.Unchain().ToList().Select(groupName => {
+                    body.Unchain("/").ToList().Select(groupName => {
                         return groupName.FromSJISCodes().TrimEnd("\0".ToCharArray());
                     }
                     ).Select((groupName, idx) => {
@@ -397,29 +397,29 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     var memoryPause2 = "01";
                     if (!memoryData1.Equals("00000000000000000000000000000000"))
                     {
-                        memoryPause1 = m.Item9.ToHex(2);
-                        memoryPause2 = m.Item13.ToHex(2);
+                        memoryPause1 = int.Parse(m.Item9).ToHex(2);
+                        memoryPause2 = int.Parse(m.Item13).ToHex(2);
                     }
                     var memoryPause3 = "00";
                     var memoryPause4 = "01";
                     if (!memoryData2.Equals("00000000000000000000000000000000"))
                     {
-                        memoryPause3 = m.Item10.ToHex(2);
-                        memoryPause4 = m.Item14.ToHex(2);
+                        memoryPause3 = int.Parse(m.Item10).ToHex(2);
+                        memoryPause4 = int.Parse(m.Item14).ToHex(2);
                     }
                     var memoryPause5 = "00";
                     var memoryPause6 = "01";
                     if (!memoryData3.Equals("00000000000000000000000000000000"))
                     {
-                        memoryPause5 = m.Item11.ToHex(2);
-                        memoryPause6 = m.Item15.ToHex(2);
+                        memoryPause5 = int.Parse(m.Item11).ToHex(2);
+                        memoryPause6 = int.Parse(m.Item15).ToHex(2);
                     }
                     var memoryPause7 = "00";
                     var memoryPause8 = "01";
                     if (!memoryData4.Equals("00000000000000000000000000000000"))
                     {
-                        memoryPause7 = m.Item12.ToHex(2);
-                        memoryPause8 = m.Item16.ToHex(2);
+                        memoryPause7 = int.Parse(m.Item12).ToHex(2);
+                        memoryPause8 = int.Parse(m.Item16).ToHex(2);
                     }
 
                     List<(string, string, string)> memorys = new List<(string, string, string)>()
@@ -456,7 +456,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     StringBuilder sb = new StringBuilder();
                     sb.Append(memoryInfo);
                     sb.Append(memoryType);
-                    sb.Append(m.Item4.ToHex(2));
+                    sb.Append(m.Item4.ToHex<Int32>(2));
                     sb.Append(memorys[0].Item1);
                     sb.Append(memorys[1].Item1);
                     sb.Append(memorys[2].Item1);
