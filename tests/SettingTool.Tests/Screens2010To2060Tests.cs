@@ -332,5 +332,49 @@ namespace SettingTool.Tests
                 Assert.Equal(new[] { "TLM" }, Job(s));
             }
         }
+
+        // 2043: ten slots of handling frame (4 hex), forward extension (8 hex dial), "0000".
+        [Fact]
+        public void Read2043_GivesHandlingAndForwardExtensionPerGroup()
+        {
+            using (var s = UnitSession.LogIn(@"{""match"":""SDR 915,1,1-10,1"",""data"":""0600020A01000000/0300000000000000/0000000000000000"
+                + string.Concat(Enumerable.Repeat("/0800000000000000", 7)) + @"""}"))
+            {
+                var r = s.Read("2043");
+
+                Assert.True(r.Result);
+                Assert.Equal(new List<string> { "1", "2", "3", "0", "0", "0", "0", "0", "0", "0" }, r.GetValue("ProcessTypes"));
+                Assert.Equal(new List<string> { "201" }.Concat(Enumerable.Repeat("", 9)), r.GetValue("ExtensionNumbers") as List<string>);
+                Assert.Equal(new[] { "SDR 915,1,1-10,1" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Write2043_WritesEverySlotWithItsExtension()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write("2043", new
+                {
+                    ProcessTypes = new List<string> { "1", "2", "3" },
+                    ExtensionNumbers = new List<string> { "201", "", "2010" },
+                });
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "SDW 915,1,1-10,1,0600020A01000000/0300000000000000/0000020A010A0000" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Read2043_FailedReplyIsAValidationError()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Read("2043");
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+            }
+        }
     }
 }

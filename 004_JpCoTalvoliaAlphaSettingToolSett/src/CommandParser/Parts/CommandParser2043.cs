@@ -53,7 +53,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 var extensionNumberHex = "00000000";
                 if (!extensionNumbers[idx].Equals(string.Empty))
                 {
-                    extensionNumberHex = extensionNumbers[idx].ToDialHex();
+                    extensionNumberHex = extensionNumbers[idx].ToDialHex(8);
                 }
                 // Each slot is 16 characters: 4 for the call handling type, 8 for the extension
                 // number, then a fixed "0000". For example, type hex "0001" with no number gives
