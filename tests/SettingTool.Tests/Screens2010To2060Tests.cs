@@ -376,5 +376,44 @@ namespace SettingTool.Tests
                 Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
             }
         }
+
+        // 2044: ten slots, "06000000" rejects, anything else does not.
+        [Fact]
+        public void Read2044_GivesRejectionPerGroup()
+        {
+            using (var s = UnitSession.LogIn(@"{""match"":""SDR 916,1,1-10,1"",""data"":""06000000"
+                + string.Concat(Enumerable.Repeat("/08000000", 9)) + @"""}"))
+            {
+                var r = s.Read("2044");
+
+                Assert.True(r.Result);
+                Assert.Equal(new List<string> { "1", "0", "0", "0", "0", "0", "0", "0", "0", "0" }, r.GetValue("ProcessTypes"));
+                Assert.Equal(new[] { "SDR 916,1,1-10,1" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Write2044_WritesEverySlot()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write("2044", new { ProcessTypes = new List<string> { "1", "0", "1" } });
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "SDW 916,1,1-10,1,06000000/08000000/06000000" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Read2044_FailedReplyIsAValidationError()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Read("2044");
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+            }
+        }
     }
 }
