@@ -415,5 +415,47 @@ namespace SettingTool.Tests
                 Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
             }
         }
+
+        // 2050: the unit's clock.
+        private const string Clock = @"{""match"":""CLK"",""data"":""2025-03-07 09:05""}";
+
+        [Fact]
+        public void Read2050_GivesTheDateAndTime()
+        {
+            using (var s = UnitSession.LogIn(Clock))
+            {
+                var r = s.Read("2050");
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "25", "03", "07", "09", "05" },
+                    new[] { "CalYear", "CalMonth", "CalDay", "CalHour", "CalMin" }.Select(r.GetValue<string>));
+                Assert.Equal(new[] { "CLK" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Write2050_SetsTheClock()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write("2050", new { CalYear = 25, CalMonth = 3, CalDay = 7, CalHour = 9, CalMin = 5 });
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "CLK 2025-03-07,09:05" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Read2050_FailedReplyIsAValidationError()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Read("2050");
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+                Assert.Equal(new[] { "CLK" }, Job(s));
+            }
+        }
     }
 }
