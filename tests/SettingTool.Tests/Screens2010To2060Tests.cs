@@ -457,5 +457,45 @@ namespace SettingTool.Tests
                 Assert.Equal(new[] { "CLK" }, Job(s));
             }
         }
+
+        // 2060: the clock, then the reboot schedule (DLY 2).
+        [Fact]
+        public void Read2060_GivesTheClockAndTheSchedule()
+        {
+            using (var s = UnitSession.LogIn(Clock, @"{""match"":""DLY 2"",""data"":""0,2025-03-08,03:00,RBT""}"))
+            {
+                var r = s.Read("2060");
+
+                Assert.True(r.Result);
+                Assert.Equal("2025-03-07 09:05", r.GetValue<string>("ReservationDateTime"));
+                Assert.Equal("0,2025-03-08,03:00,RBT", r.GetValue<string>("ReservationStatus"));
+                Assert.Equal(new[] { "CLK", "DLY 2" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Write2060_SchedulesTheReboot()
+        {
+            using (var s = UnitSession.LogIn(Clock))
+            {
+                var r = s.Write("2060", new { ReservationStatus = 0, ReservationDateTime = "2025-03-08 03:00" });
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "CLK", "DLY 0,2025-03-08,03:00,RBT" }, Job(s));
+            }
+        }
+
+        [Fact]
+        public void Read2060_FailedScheduleIsAValidationError()
+        {
+            using (var s = UnitSession.LogIn(Clock))
+            {
+                var r = s.Read("2060");
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+                Assert.Equal(new[] { "CLK", "DLY 2" }, Job(s));
+            }
+        }
     }
 }
