@@ -578,20 +578,20 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                                     Func<ActionArgs, IDictionary<string, CommandArgs>,
                                     IEnumerable<CommandRequestBox>>>
             {
-                { "1", MakeReadKeyExtensionNumberCommand },
+                { "1", MakeReadSourceExtensionNumberCommand },
                 { "2", MakeReadDestinationExtensionNumberCommand },
-                { "3", MakeReadTerminalTypeExtCommand },
-                { "4", MakeReadLanguageTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
+                { "4", MakeReadPhonebookPhonebookRegisteredNumberOfDigitsCommand },
                 { "5", MakeReadSoundNameCommand },
                 { "6", MakeReadLineKeySoundCommand }
             };
             _readResultParsers = new Dictionary<string,
                                     Func<IEnumerable<string>, ActionResult>>
             {
-                { "1", AnalyzeReadKeyExtensionNumberResponse },
-                { "2", AnalyzeReadDestinationExtensionNumberResponse },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadExtensionNumberResult },
                 { "3", AnalyzeReadTerminalTypeExtResponse },
-                { "4", AnalyzeReadLanguageTypeResponse },
+                { "4", ParseReadSignalNumberResult },
                 { "5", AnalyzeReadSoundNameResponse },
                 { "6", AnalyzeReadLineKeySoundResponse }
             };
@@ -599,16 +599,16 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                                      Func<ActionArgs, IDictionary<string, CommandArgs>,
                                      IEnumerable<CommandRequestBox>>>
             {
-                { "1", MakeReadKeyExtensionNumberCommand },
+                { "1", MakeReadSourceExtensionNumberCommand },
                 { "2", MakeReadDestinationExtensionNumberCommand },
-                { "3", MakeReadTerminalTypeExtCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                 { "4", MakeWriteLineKeySoundCommand }
             };
             _writeResultParsers = new Dictionary<string,
                                     Func<IEnumerable<string>, ActionResult>>
             {
-                { "1", AnalyzeReadKeyExtensionNumberResponse },
-                { "2", AnalyzeReadDestinationExtensionNumberResponse },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadExtensionNumberResult },
                 { "3", AnalyzeReadTerminalTypeExtResponse },
                 { "4", AnalyzeWriteLineKeySoundResponse }
             };
@@ -619,15 +619,15 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                                     IEnumerable<CommandRequestBox>>>
             {
                 { "1", MakeReadDestinationExtensionNumberCommand },
-                { "2", MakeReadKeyExtensionNumberCommand },
+                { "2", MakeReadSourceExtensionNumberCommand },
                 { "3", MakeReadTerminalTypeCommandForCopy },
                 { "4", MakeWriteLineKeySoundCommand }
             };
             _copyResultParsers = new Dictionary<string,
                                     Func<IEnumerable<string>, ActionResult>>
             {
-                { "1", AnalyzeReadKeyExtensionNumberResponse },
-                { "2", AnalyzeReadDestinationExtensionNumberResponse },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadExtensionNumberResult },
                 { "3", AnalyzeCopyTerminalTypeExtResponse },
                 { "4", AnalyzeWriteLineKeySoundResponse }
             };
