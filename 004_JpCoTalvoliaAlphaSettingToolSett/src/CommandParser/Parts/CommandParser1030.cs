@@ -99,7 +99,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     ret.Contents = new
                     {
-                        ErrorMessage = Resources.ReadWriteFail
+                        ValidationError = Resources.ReadWriteFail
                     };
 
                     return ret;
@@ -116,7 +116,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     ret.Contents = new
                     {
-                        ErrorMessage = Resources.ReadWriteFail
+                        ValidationError = Resources.ReadWriteFail
                     };
 
                     return ret;
@@ -127,7 +127,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     ret.Contents = new
                     {
-                        ErrorMessage = Resources.ReadWriteFail
+                        ValidationError = Resources.ReadWriteFail
                     };
 
                     return ret;
@@ -138,7 +138,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     ret.Contents = new
                     {
-                        ErrorMessage = Resources.TerminalTypeIsInvalid
+                        ValidationError = Resources.TerminalTypeIsInvalid
                     };
 
                     return ret;
@@ -149,7 +149,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     ret.Contents = new
                     {
-                        ErrorMessage = Resources.TerminalTypeIsInvalid
+                        ValidationError = Resources.TerminalTypeIsInvalid
                     };
 
                     return ret;
@@ -164,7 +164,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     ret.Contents = new
                     {
-                        ErrorMessage = Resources.TerminalTypeIsInvalid
+                        ValidationError = Resources.TerminalTypeIsInvalid
                     };
 
                     return ret;
@@ -172,8 +172,8 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
                 return new ActionResult(true, new
                 {
-                    TerminalName = terminalName,
-                    TerminalType = terminalType,
+                    TerminalTypeName = terminalName,
+                    TerminalTypeForCommand = terminalType,
                 });
 
             };
@@ -186,7 +186,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, new
                     {
-                        ErrorMessage = Resources.TerminalTypeIsInvalid
+                        ValidationError = Resources.TerminalTypeIsInvalid
                     });
                 }
 
@@ -204,7 +204,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     {
                         return new ActionResult(false, new
                         {
-                            ErrorMessage = Resources.ReadWriteFail
+                            ValidationError = Resources.ReadWriteFail
                         });
                     }
 
@@ -213,7 +213,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     {
                         return new ActionResult(false, new
                         {
-                            ErrorMessage = Resources.ReadWriteFail
+                            ValidationError = Resources.ReadWriteFail
                         });
                     }
 
@@ -231,13 +231,13 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, new
                     {
-                        ErrorMessage = Resources.ValidLineKeyISNothingOnSpecifiedTerminal
+                        ValidationError = Resources.ValidLineKeyISNothingOnSpecifiedTerminal
                     });
                 }
 
                 return new ActionResult(true, new
                 {
-                    TerminalNumber = lineKeyTypes,
+                    LineKeyNumberTypes = lineKeyTypes,
                 });
             };
 
@@ -251,7 +251,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, new
                     {
-                        ErrorMessage = Resources.ReadWriteFail
+                        ValidationError = Resources.ReadWriteFail
                     });
                 }
 
@@ -266,7 +266,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     {
                         return new ActionResult(false, new
                         {
-                            ErrorMessage = Resources.ReadWriteFail
+                            ValidationError = Resources.ReadWriteFail
                         });
                     }
 
@@ -274,7 +274,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     {
                         return new ActionResult(false, new
                         {
-                            ErrorMessage = Resources.ReadWriteFail
+                            ValidationError = Resources.ReadWriteFail
                         });
                     }
 
@@ -286,7 +286,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
                 return new ActionResult(true, new
                 {
-                    CaptureOrders = captureOrders
+                    LineKeyCaptureOrders = captureOrders
                 });
             };
 
@@ -298,7 +298,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, new
                     {
-                        ErrorMessage = Resources.ReadWriteFail
+                        ValidationError = Resources.ReadWriteFail
                     });
                 }
 
@@ -314,7 +314,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     {
                         return new ActionResult(false, new
                         {
-                            ErrorMessage = Resources.ReadWriteFail
+                            ValidationError = Resources.ReadWriteFail
                         });
                     }
 
@@ -322,7 +322,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     {
                         return new ActionResult(false, new
                         {
-                            ErrorMessage = Resources.ReadWriteFail
+                            ValidationError = Resources.ReadWriteFail
                         });
                     }
                 }
@@ -331,29 +331,42 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             };
 
         /// <summary>
-        /// Read and write lists share keys "1" to "3", so each write run reads licence, serial and
-        /// terminal type before the capture order is written under "4". Each command key must have
-        /// a result parser under the same key, or its replies cannot be checked.
+        /// 端末名称の読出結果を解析する。名称は基底の解析で読み、画面が読む TerminalName で返す。
+        /// </summary>
+        private ActionResult AnalyzeReadTerminalNameResponse(IEnumerable<string> responses)
+        {
+            var result = ParseReadSignalNumberResult(responses);
+            return !result.Result ? result : new ActionResult(true, new
+            {
+                TerminalName = result.GetValue<string>("telephoneNumber"),
+            });
+        }
+
+        /// <summary>
+        /// Read and write lists share keys "1" to "3", so each write run reads the extension's TEN,
+        /// the Web-setting permission and the terminal type before the capture order is written
+        /// under "4". Each command key must have a result parser under the same key, or its replies
+        /// cannot be checked.
         /// </summary>
         public CommandParser1030() : base()
         {
             // <read>
             _readCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>()
             {
-                { "1", MakeReadLicenseInformationCommand },
-                { "2", MakeReadSerialInformationCommand },
-                { "3", MakeReadTerminalTypeExtCommand },
-                { "4", MakeReadAntennaInformationCommand },
+                { "1", MakeReadSourceExtensionNumberCommand },
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
+                { "4", MakeReadPhonebookPhonebookRegisteredNumberOfDigitsCommand },
                 { "5", MakeReadLineKeyTypeCommand },
                 { "6", MakeReadAutoCaptureCommand },
             };
 
             _readResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>()
             {
-                { "1",	AnalyzeReadLicenseInformationResponse },
-                { "2",	AnalyzeReadSerialInformationResponse },
+                { "1",	ParseReadExtensionNumberResult },
+                { "2",	ParseReadPhonebookSpecialNumberSignalTypeResult },
                 { "3",	AnalyzeReadTerminalTypeExtResponse },
-                { "4",	AnalyzeReadAntennaInformationResponse },
+                { "4",	AnalyzeReadTerminalNameResponse },
                 { "5",	AnalyzeReadLineKeyTypeResponse },
                 { "6",	AnalyzeReadAutoCaptureResponse },
             };
@@ -361,16 +374,16 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // <write>
             _writeCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>()
             {
-                { "1", MakeReadLicenseInformationCommand },
-                { "2", MakeReadSerialInformationCommand },
-                { "3", MakeReadTerminalTypeExtCommand },
+                { "1", MakeReadSourceExtensionNumberCommand },
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                 { "4", MakeWriteAutoCaptureCommand },
             };
 
             _writeResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>()
             {
-                { "1",	AnalyzeReadLicenseInformationResponse },
-                { "2",	AnalyzeReadSerialInformationResponse },
+                { "1",	ParseReadExtensionNumberResult },
+                { "2",	ParseReadPhonebookSpecialNumberSignalTypeResult },
                 { "3",	AnalyzeReadTerminalTypeExtResponse },
                 { "4",	AnalyzeWriteAutoCaptureResponse },
             };
