@@ -365,6 +365,18 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
 
         /// <summary>
+        /// 端末名称の読出結果を解析する。名称は基底の解析で読み、TerminalName で返す。
+        /// </summary>
+        private ActionResult AnalyzeReadTerminalNameResponse(IEnumerable<string> responses)
+        {
+            var result = ParseReadSignalNumberResult(responses);
+            return !result.Result ? result : new ActionResult(true, new
+            {
+                TerminalName = result.GetValue<string>("telephoneNumber"),
+            });
+        }
+
+        /// <summary>
         /// コンストラクタ
         /// </summary>
         public CommandParser1040() : base()
@@ -373,10 +385,10 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // 各機能の読込命令の作成関数
             _readCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>()
             {
-                {"1", MakeLoginCheckCommand },
-                {"2", MakeSendMessageCommand },
-                {"3", MakeReadTerminalTypeExtCommand },
-                {"4", MakeReadLinerelayTimeCommand },
+                {"1", MakeReadSourceExtensionNumberCommand },
+                {"2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                {"3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
+                {"4", MakeReadPhonebookPhonebookRegisteredNumberOfDigitsCommand },
                 {"5", MakeReadLineKeyTypeCommand },
                 {"6", MakeReadAutoCaptureCommand }
             };
@@ -384,10 +396,10 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // 各機能の読込結果の解析関数
             _readResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>()
             {
-                {"1", AnalyzeLoginCheckResponse },
-                {"2", AnalyzeSendMessageResponse },
+                {"1", ParseReadExtensionNumberResult },
+                {"2", ParseReadPhonebookSpecialNumberSignalTypeResult },
                 {"3", AnalyzeReadTerminalTypeExtResponse },
-                {"4", AnalyzeReadLinerelayTime },
+                {"4", AnalyzeReadTerminalNameResponse },
                 {"5", AnalyzeReadLineKeyTypeResponse },
                 {"6", AnalyzeReadAutoCaptureResponse }
             };
@@ -396,19 +408,19 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // 各機能の書込命令の作成関数
             _writeCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>()
             {
-                {"1", MakeLoginCheckCommand },
-                {"2", MakeSendMessageCommand },
-                {"3", MakeReadTerminalTypeExtCommand },
+                {"1", MakeReadSourceExtensionNumberCommand },
+                {"2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                {"3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                 {"4", MakeWriteAutoCaptureCommand }
             };
 
-            // Keys "1" to "3" share the login, message and terminal-type analyzers with the read
-            // table, so a write action also re-checks that the terminal type is valid for this
-            // screen. Write key "4" must stay paired with key "4" in the write command table.
+            // Keys "1" to "3" share the extension-number, Web-setting and terminal-type analyzers
+            // with the read table, so a write action also re-checks that the terminal type is valid
+            // for this screen. Write key "4" must stay paired with key "4" in the write command table.
             _writeResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>()
             {
-                {"1", AnalyzeLoginCheckResponse },
-                {"2", AnalyzeSendMessageResponse },
+                {"1", ParseReadExtensionNumberResult },
+                {"2", ParseReadPhonebookSpecialNumberSignalTypeResult },
                 {"3", AnalyzeReadTerminalTypeExtResponse },
                 {"4", AnalyzeWriteAutoCaptureResponse }
             };
