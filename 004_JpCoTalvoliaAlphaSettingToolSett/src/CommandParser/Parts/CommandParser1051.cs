@@ -133,7 +133,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, null)
                     {
-                        Contents = new { Resources.ReadWriteFail },
+                        Contents = new { ValidationError = Resources.ReadWriteFail },
                     };
                 }
 
@@ -157,7 +157,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     {
                         return new ActionResult(false, null)
                         {
-                            Contents = new { Resources.ReadWriteFail },
+                            Contents = new { ValidationError = Resources.ReadWriteFail },
                         };
                     }
 
@@ -166,7 +166,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     {
                         return new ActionResult(false, null)
                         {
-                            Contents = new { Resources.ReadWriteFail },
+                            Contents = new { ValidationError = Resources.ReadWriteFail },
                         };
                     }
 
@@ -208,7 +208,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, null)
                     {
-                        Contents = new { Resources.ReadWriteFail },
+                        Contents = new { ValidationError = Resources.ReadWriteFail },
                     };
                 }
 
@@ -230,7 +230,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, null)
                     {
-                        Contents = new { Resources.ReadWriteFail },
+                        Contents = new { ValidationError = Resources.ReadWriteFail },
                     };
                 }
 
@@ -249,7 +249,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     {
                         return new ActionResult(false, null)
                         {
-                            Contents = new { Resources.ReadWriteFail },
+                            Contents = new { ValidationError = Resources.ReadWriteFail },
                         };
                     }
 
@@ -258,7 +258,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     {
                         return new ActionResult(false, null)
                         {
-                            Contents = new { Resources.ReadWriteFail },
+                            Contents = new { ValidationError = Resources.ReadWriteFail },
                         };
                     }
 
@@ -288,32 +288,32 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // 読込
             _readCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                                    { "1", Func1 },
-                                    { "2", Func2 },
-                                    { "3", Func3 },
+                                    { "1", MakeReadSourceExtensionNumberCommand },
+                                    { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                                    { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                                     { "4", this.MakeReadIndividualPhoneBookCommand },              //個別往復電話帳 読込
             };
             _readResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>()
             {
-                { "1", ParseResult1 },
-                { "2", ParseResult2 },
-                { "3", ParseResult3 },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult },
+                { "3", ParseReadTypeOfTerminalResult },
                 { "4", this.AnalyzeReadIndividualPhoneBookResponse },      //個別往復電話帳 読込解析
             };
 
             //書込
             _writeCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                                    { "1", Func1 },
-                                    { "2", Func2 },
-                                    { "3", Func3 },
+                                    { "1", MakeReadSourceExtensionNumberCommand },
+                                    { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                                    { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                                     { "4", this.MakeWriteIndividualPhoneBookCommand },              //個別往復電話帳 書込
             };
             _writeResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>()
             {
-                { "1", ParseResult1 },
-                { "2", ParseResult2 },
-                { "3", ParseResult3 },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult },
+                { "3", ParseReadTypeOfTerminalResult },
                 { "4", this.AnalyzeWriteIndividualPhoneBookResponse },      //個別往復電話帳 書込解析
             };
 
@@ -321,17 +321,17 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             _copyCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
                 { "1", MakeReadDestinationExtensionNumberCommand },
-                { "2", Func2 },
-                { "3", Func3 },
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                 { "4", this.MakeWriteIndividualPhoneBookCommand },              //個別往復電話帳 書込
             };
             // Copy reuses the write parser for key "4", so the copy step is checked against the
             // same three SDW replies as a normal write.
             _copyResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>()
             {
-                { "1", ParseResult1 },
-                { "2", ParseResult2 },
-                { "3", ParseResult3 },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult },
+                { "3", ParseReadTypeOfTerminalResult },
                 { "4", this.AnalyzeWriteIndividualPhoneBookResponse },
             };
         }
