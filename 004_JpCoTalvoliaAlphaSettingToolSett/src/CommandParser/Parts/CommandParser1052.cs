@@ -229,7 +229,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // With no replies at all the read counts as a failure.
             if (responses.Count() == 0)
             {
-                return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
             }
 
             var memoryList = new D();
@@ -249,11 +249,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 // read, and no partial list is returned.
                 if (!isSuccess)
                 {
-                    return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                 }
                 if (mnemonic != TLB)
                 {
-                    return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                 }
 
                 // Each reply holds several records separated by "/". Each record is a fixed-width
@@ -310,7 +310,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // is treated as a failed read.
             if (memoryList.Count() != 200)
             {
-                return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
             }
 
             return new ActionResult(true) { Contents = new { RegistCountKind = this._registCountKind, MemoryInfoList = memoryList } };
@@ -385,24 +385,24 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
                     if (!dialNumber1.Equals("00000000000000000000000000000000"))
                     {
-                        dialNumber5 = m.DialKind1.ToHex<Int32>(2);
-                        dialNumber5Interval = m.DialInterval1.ToHex<Int32>(2);
+                        dialNumber5 = m.DialKind1.ParseDec<Int32>().ToHex(2);
+                        dialNumber5Interval = m.DialInterval1.ParseDec<Int32>().ToHex(2);
 
                     }
                     if (!dialNumber2.Equals("00000000000000000000000000000000"))
                     {
-                        dialNumber6 = m.DialKind2.ToHex<Int32>(2);
-                        dialNumber6Interval = m.DialInterval2.ToHex<Int32>(2);
+                        dialNumber6 = m.DialKind2.ParseDec<Int32>().ToHex(2);
+                        dialNumber6Interval = m.DialInterval2.ParseDec<Int32>().ToHex(2);
                     }
                     if (!dialNumber3.Equals("00000000000000000000000000000000"))
                     {
-                        dialNumber7 = m.DialKind3.ToHex<Int32>(2);
-                        dialNumber7Interval = m.DialInterval3.ToHex<Int32>(2);
+                        dialNumber7 = m.DialKind3.ParseDec<Int32>().ToHex(2);
+                        dialNumber7Interval = m.DialInterval3.ParseDec<Int32>().ToHex(2);
                     }
                     if (!dialNumber4.Equals("00000000000000000000000000000000"))
                     {
-                        dialNumber8 = m.DialKind4.ToHex<Int32>(2);
-                        dialNumber8Interval = m.DialInterval4.ToHex<Int32>(2);
+                        dialNumber8 = m.DialKind4.ParseDec<Int32>().ToHex(2);
+                        dialNumber8Interval = m.DialInterval4.ParseDec<Int32>().ToHex(2);
                     }
 
                     var dialNumbers = new List<(string dialNumber, string dialKind, string dialInterval)>()
@@ -529,24 +529,24 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
                     if (!dialNumber1.Equals("00000000000000000000000000000000"))
                     {
-                        dialNumber5 = currentMemories.DialKind1.ToHex<Int32>(2);
-                        dialNumber5Interval = currentMemories.DialInterval1.ToHex<Int32>(2);
+                        dialNumber5 = currentMemories.DialKind1.ParseDec<Int32>().ToHex(2);
+                        dialNumber5Interval = currentMemories.DialInterval1.ParseDec<Int32>().ToHex(2);
 
                     }
                     if (!dialNumber2.Equals("00000000000000000000000000000000"))
                     {
-                        dialNumber6 = currentMemories.DialKind2.ToHex<Int32>(2);
-                        dialNumber6Interval = currentMemories.DialInterval2.ToHex<Int32>(2);
+                        dialNumber6 = currentMemories.DialKind2.ParseDec<Int32>().ToHex(2);
+                        dialNumber6Interval = currentMemories.DialInterval2.ParseDec<Int32>().ToHex(2);
                     }
                     if (!dialNumber3.Equals("00000000000000000000000000000000"))
                     {
-                        dialNumber7 = currentMemories.DialKind3.ToHex<Int32>(2);
-                        dialNumber7Interval = currentMemories.DialInterval3.ToHex<Int32>(2);
+                        dialNumber7 = currentMemories.DialKind3.ParseDec<Int32>().ToHex(2);
+                        dialNumber7Interval = currentMemories.DialInterval3.ParseDec<Int32>().ToHex(2);
                     }
                     if (!dialNumber4.Equals("00000000000000000000000000000000"))
                     {
-                        dialNumber8 = currentMemories.DialKind4.ToHex<Int32>(2);
-                        dialNumber8Interval = currentMemories.DialInterval4.ToHex<Int32>(2);
+                        dialNumber8 = currentMemories.DialKind4.ParseDec<Int32>().ToHex(2);
+                        dialNumber8Interval = currentMemories.DialInterval4.ParseDec<Int32>().ToHex(2);
                     }
 
                     var dialNumbers = new List<(string dialNumber, string dialKind, string dialInterval)>()
@@ -639,7 +639,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 // With no replies the group name read counts as a failure.
                 if (responses.Count() == 0)
                 {
-                    return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                 }
 
 
@@ -648,11 +648,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
                 if (!result)
                 {
-                    return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                 }
                 if (mnemonic != SDR)
                 {
-                    return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                 }
 
 
@@ -666,7 +666,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 // Exactly ten names are required, matching the 1-10 request.
                 if (list.Count() != 10)
                 {
-                    return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                 }
 
                 return new ActionResult(true) { Contents = new { GroupNames = list } };
@@ -684,7 +684,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 // list also fails.
                 if (responses.Count() == 0)
                 {
-                    return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                 }
 
                 foreach (var (item, idx) in responses.Select((item, idx) => (item, idx)))
@@ -692,11 +692,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     var (isSuccess, mnemonic, message) = item.Unwrap();
                     if (!isSuccess)
                     {
-                        return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                        return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                     }
                     if (mnemonic != TLB)
                     {
-                        return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                        return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                     }
                 }
 
@@ -713,7 +713,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 // list also fails.
                 if (responses.Count() == 0)
                 {
-                    return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                 }
 
                 foreach (var (item, idx) in responses.Select((item, idx) => (item, idx)))
@@ -721,11 +721,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     var (isSuccess, mnemonic, message) = item.Unwrap();
                     if (!isSuccess)
                     {
-                        return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                        return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                     }
                     if (mnemonic != TLB)
                     {
-                        return new ActionResult(false) { Contents = new { Message = ReadWriteFail } };
+                        return new ActionResult(false) { Contents = new { ValidationError = ReadWriteFail } };
                     }
                 }
 
@@ -743,50 +743,50 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // that has the same key, so the two maps must be kept aligned.
             this._readCommandParsers = new C()
             {
-                ["1"] = MakeSetCommand,
-                ["2"] = MakeSetNumberPortBillMethodCommand,
-                ["3"] = MakeReadRegistCommand,
+                ["1"] = MakeReadSourceExtensionNumberCommand,
+                ["2"] = MakeReadPhonebookSpecialNumberSignalTypeCommand,
+                ["3"] = MakeReadPhonebookPhonebookNumberSignalTypeCommand,
                 ["4"] = MakeReadGroupNamesCommand,
                 ["5"] = MakeReadMemoryInfCommand
             };
             this._readResultParsers = new R()
             {
-                ["1"] = AnalyzeSetResponse,
-                ["2"] = AnalyzeSetNumberPortBillMethodResponse,
-                ["3"] = AnalyzeReadRegistResponse,
+                ["1"] = ParseReadExtensionNumberResult,
+                ["2"] = ParseReadPhonebookSpecialNumberSignalTypeResult,
+                ["3"] = ParseReadTypeOfTerminalResult,
                 ["4"] = AnalyzeReadGroupNamesResponseResponse,
                 ["5"] = AnalyzeReadMemoryInfResponse
             };
 
             this._writeCommandParsers = new C()
             {
-                ["1"] = MakeSetCommand,
-                ["2"] = MakeSetNumberPortBillMethodCommand,
-                ["3"] = MakeReadRegistCommand,
+                ["1"] = MakeReadSourceExtensionNumberCommand,
+                ["2"] = MakeReadPhonebookSpecialNumberSignalTypeCommand,
+                ["3"] = MakeReadPhonebookPhonebookNumberSignalTypeCommand,
                 ["4"] = MakeWriteMemoryInfCommand
             };
             this._writeResultParsers = new R()
             {
-                ["1"] = AnalyzeSetResponse,
-                ["2"] = AnalyzeSetNumberPortBillMethodResponse,
-                ["3"] = AnalyzeReadRegistResponse,
+                ["1"] = ParseReadExtensionNumberResult,
+                ["2"] = ParseReadPhonebookSpecialNumberSignalTypeResult,
+                ["3"] = ParseReadTypeOfTerminalResult,
                 ["4"] = AnalyzeWriteMemoryInfResponse
             };
 
-            // For a copy, step 1 reads the destination extension number, but its reply is checked
-            // with AnalyzeSetResponse.
+            // For a copy, step 1 reads the destination extension number, and its reply gives the
+            // TEN that the later steps address.
             this._copyCommandParsers = new C()
             {
                 ["1"] = MakeReadDestinationExtensionNumberCommand,
-                ["2"] = MakeSetNumberPortBillMethodCommand,
-                ["3"] = MakeReadRegistCommand,
+                ["2"] = MakeReadPhonebookSpecialNumberSignalTypeCommand,
+                ["3"] = MakeReadPhonebookPhonebookNumberSignalTypeCommand,
                 ["4"] = MakeCopyMemoryInfCommand
             };
             this._copyResultParsers = new R()
             {
-                ["1"] = AnalyzeSetResponse,
-                ["2"] = AnalyzeSetNumberPortBillMethodResponse,
-                ["3"] = AnalyzeReadRegistResponse,
+                ["1"] = ParseReadExtensionNumberResult,
+                ["2"] = ParseReadPhonebookSpecialNumberSignalTypeResult,
+                ["3"] = ParseReadTypeOfTerminalResult,
                 ["4"] = AnalyzeCopyMemoryInfResponse
             };
         }
