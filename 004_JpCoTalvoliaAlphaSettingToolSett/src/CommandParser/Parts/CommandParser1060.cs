@@ -135,7 +135,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Resources.ReadWriteFail }
+                    Contents = new { ValidationError = Resources.ReadWriteFail }
                 };
             }
 
@@ -145,7 +145,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Resources.ReadWriteFail }
+                    Contents = new { ValidationError = Resources.ReadWriteFail }
                 };
             }
 
@@ -153,7 +153,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Resources.ReadWriteFail }
+                    Contents = new { ValidationError = Resources.ReadWriteFail }
                 };
             }
 
@@ -161,7 +161,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Resources.TerminalTypeIsInvalid }
+                    Contents = new { ValidationError = Resources.TerminalTypeIsInvalid }
                 };
             }
 
@@ -169,7 +169,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Resources.TerminalTypeIsInvalid }
+                    Contents = new { ValidationError = Resources.TerminalTypeIsInvalid }
                 };
             }
 
@@ -180,13 +180,13 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Resources.TerminalTypeIsInvalid }
+                    Contents = new { ValidationError = Resources.TerminalTypeIsInvalid }
                 };
             }
 
             return new ActionResult(true, null)
             {
-                Contents = new { Value = value, OneTouchKeys = terminalType.OneTouchKeys(), TerminalType = terminalType }
+                Contents = new { Value = value, OneTouchKeys = terminalType.OneTouchKeys(), TerminalTypeForCommand = terminalType }
             };
         };
 
@@ -196,7 +196,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Resources.TerminalTypeIsInvalid }
+                    Contents = new { ValidationError = Resources.TerminalTypeIsInvalid }
                 };
             }
 
@@ -211,7 +211,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, null)
                     {
-                        Contents = new { Message = Resources.ReadWriteFail }
+                        Contents = new { ValidationError = Resources.ReadWriteFail }
                     };
                 }
 
@@ -219,7 +219,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, null)
                     {
-                        Contents = new { Message = Resources.ReadWriteFail }
+                        Contents = new { ValidationError = Resources.ReadWriteFail }
                     };
                 }
 
@@ -245,7 +245,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Resources.ValidOneTouchKeyOnSpecifiedTerminal }
+                    Contents = new { ValidationError = Resources.ValidOneTouchKeyOnSpecifiedTerminal }
                 };
             }
 
@@ -265,7 +265,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Resources.ReadWriteFail }
+                    Contents = new { ValidationError = Resources.ReadWriteFail }
                 };
             }
 
@@ -279,7 +279,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, null)
                     {
-                        Contents = new { Message = Resources.ReadWriteFail }
+                        Contents = new { ValidationError = Resources.ReadWriteFail }
                     };
                 }
 
@@ -287,7 +287,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, null)
                     {
-                        Contents = new { Message = Resources.ReadWriteFail }
+                        Contents = new { ValidationError = Resources.ReadWriteFail }
                     };
                 }
 
@@ -318,7 +318,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 return new ActionResult(false, null)
                 {
-                    Contents = new { Message = Resources.ReadWriteFail }
+                    Contents = new { ValidationError = Resources.ReadWriteFail }
                 };
             }
 
@@ -330,7 +330,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, null)
                     {
-                        Contents = new { Message = Resources.ReadWriteFail }
+                        Contents = new { ValidationError = Resources.ReadWriteFail }
                     };
                 }
 
@@ -338,7 +338,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     return new ActionResult(false, null)
                     {
-                        Contents = new { Message = Resources.ReadWriteFail }
+                        Contents = new { ValidationError = Resources.ReadWriteFail }
                     };
                 }
             }
@@ -555,37 +555,37 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         {
             _readCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                { "1", MakeReadTerminalTypeCommand1001 },
-                { "2", MakeReadTerminalTypeExtCommand1080_1060 },
-                { "3", MakeReadLoginStatusCommand1022_1021_1060 },
-                { "4", MakeReadExtensionTerminalNumberCommand1078_1060 },
+                { "1", MakeReadSourceExtensionNumberCommand },
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
+                { "4", MakeReadPhonebookPhonebookRegisteredNumberOfDigitsCommand },
                 { "5", MakeReadLineKeyOneTouchCommand },
                 { "6", MakeReadLineKeyOneTouchContentCommand }
             };
 
             _readResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>
             {
-                { "1", AnalyzeReadTerminalTypeResponse },
-                { "2", AnalyzeReadTerminalTypeExtResponse1080_1060 },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult },
                 { "3", AnalyzeReadTerminalTypeExtResponse },
-                { "4", AnalyzeReadExtensionTerminalNumberResponse },
+                { "4", ParseReadSignalNumberResult },
                 { "5", AnalyzeReadLineKeyOneTouchResponse },
                 { "6", AnalyzeReadLineKeyOneTouchContentResponse }
             };
 
             _writeCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                { "1", MakeReadTerminalTypeCommand1001 },
-                { "2", MakeReadTerminalTypeExtCommand1080_1060 },
-                { "3", MakeReadLoginStatusCommand1022_1021_1060 },
+                { "1", MakeReadSourceExtensionNumberCommand },
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                 { "4", MakeWriteOneTouchContentCommand }
             };
 
             _writeResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>
             {
-                { "1", AnalyzeReadTerminalTypeResponse },
-                { "2", AnalyzeReadTerminalTypeExtResponse1080_1060 },
-                { "3", AnalyzeReadLoginStatusResponse },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult },
+                { "3", AnalyzeReadTerminalTypeExtResponse },
                 { "4", AnalyzeWriteOneTouchContentResponse }
             };
         }
