@@ -28,7 +28,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     // IgnoreError is false, so a device error on this command is not skipped;
                     // exactly one box with one command is returned.
                     cmdClnt.Add(new CommandRequestBox { IgnoreError = false,
-                        Commands = Container(Chain((old_pw, new_pw), ",").WrapWith(Mnemonic.SPW))
+                        Commands = Container((old_pw, new_pw).Chain(",").WrapWith(Mnemonic.SPW))
                     });
                     return cmdClnt;
                 } },
@@ -74,7 +74,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     var pw = actionArgs.GetValue<string>("CurrentPassword");
                     var cmdClnt = new List<CommandRequestBox>();
                     cmdClnt.Add(new CommandRequestBox { IgnoreError = false,
-                        Commands = Container(Chain((pw, 1), ",").WrapWith(Mnemonic.PWI))
+                        Commands = Container((pw, 1).Chain(",").WrapWith(Mnemonic.PWI))
                     });
                     return cmdClnt;
                 } },
@@ -118,7 +118,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     var new_pw = actionArgs.GetValue<string>("NewPassword");
                     var cmdClnt = new List<CommandRequestBox>();
                     cmdClnt.Add(new CommandRequestBox { IgnoreError = false,
-                        Commands = Container(Chain((old_pw, new_pw), ",").WrapWith(Mnemonic.SPW))
+                        Commands = Container((old_pw, new_pw).Chain(",").WrapWith(Mnemonic.SPW))
                     });
                     return cmdClnt;
                 } },
@@ -157,7 +157,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     var new_pw = actionArgs.GetValue<string>("NewPassword");
                     var cmdClnt = new List<CommandRequestBox>();
                     cmdClnt.Add(new CommandRequestBox { IgnoreError = false,
-                        Commands = Container(Chain((old_pw, new_pw), ",").WrapWith(Mnemonic.SPW))
+                        Commands = Container((old_pw, new_pw).Chain(",").WrapWith(Mnemonic.SPW))
                     });
                     return cmdClnt;
                 } },
