@@ -45,5 +45,71 @@ namespace SettingTool.Tests
                 Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
             }
         }
+
+        [Fact]
+        public void Read3021DomesticTable()
+        {
+            using (var s = UnitSession.LogIn(
+                @"{""match"":""SDR 5,1,1-2,*"",""data"":""1400/64000000""}",
+                @"{""match"":""SDR 5,2,1-2,*"",""data"":""0A00/32000000""}",
+                @"{""match"":""SDR 5,3,1-2,*"",""data"":""0600/14000000""}"))
+            {
+                var r = s.Read("3021");
+
+                Assert.True(r.Result);
+                Assert.Equal(Enumerable.Repeat(10.0, 8), r.GetValue<List<double>>("NoonTimes"));
+                Assert.Equal(Enumerable.Repeat(10, 8), r.GetValue<List<int>>("NoonFees"));
+                Assert.Equal(Enumerable.Repeat(5.0, 8), r.GetValue<List<double>>("NightTimes"));
+                Assert.Equal(Enumerable.Repeat(5, 8), r.GetValue<List<int>>("NightFees"));
+                Assert.Equal(Enumerable.Repeat(3.0, 8), r.GetValue<List<double>>("MidNightTimes"));
+                Assert.Equal(Enumerable.Repeat(2, 8), r.GetValue<List<int>>("MidNightFees"));
+                var reads = s.Requests.Where(q => q.StartsWith("SDR 5,")).ToList();
+                Assert.Equal(24, reads.Count);
+                Assert.Equal(new[] { "SDR 5,1,1-2,501", "SDR 5,2,1-2,501", "SDR 5,3,1-2,501" }, reads.Take(3));
+                Assert.Equal("SDR 5,3,1-2,508", reads.Last());
+            }
+        }
+
+        [Fact]
+        public void Write3021DomesticTable()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write("3021", new
+                {
+                    NoonTimes = Enumerable.Repeat(10.0, 8).ToList(), NoonFees = Enumerable.Repeat(10, 8).ToList(),
+                    NightTimes = Enumerable.Repeat(5.0, 8).ToList(), NightFees = Enumerable.Repeat(5, 8).ToList(),
+                    MidNightTimes = Enumerable.Repeat(3.0, 8).ToList(), MidNightFees = Enumerable.Repeat(2, 8).ToList(),
+                    IsAllDay = false,
+                });
+
+                Assert.True(r.Result);
+                var writes = s.Requests.Where(q => q.StartsWith("SDW")).ToList();
+                Assert.Equal(48, writes.Count);
+                Assert.Equal(new[]
+                {
+                    "SDW 5,1,1-2,501,1400/64000000", "SDW 5,2,1-2,501,0A00/32000000", "SDW 5,3,1-2,501,0600/14000000",
+                    "SDW 5,1,1-2,521,1400/64000000", "SDW 5,2,1-2,521,0A00/32000000", "SDW 5,3,1-2,521,0600/14000000",
+                }, writes.Take(6));
+                Assert.Equal("SDW 5,3,1-2,528,0600/14000000", writes.Last());
+            }
+        }
+
+        [Fact]
+        public void Write3021StopsAtTheFirstRefusal()
+        {
+            using (var s = UnitSession.LogIn(@"{""match"":""SDW 5,2,1-2,501,*"",""status"":""NAK""}"))
+            {
+                var r = s.Write("3021", new
+                {
+                    NoonTimes = Enumerable.Repeat(10.0, 8).ToList(), NoonFees = Enumerable.Repeat(10, 8).ToList(),
+                    IsAllDay = true,
+                });
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+                Assert.Equal(2, s.Requests.Count(q => q.StartsWith("SDW")));
+            }
+        }
     }
 }
