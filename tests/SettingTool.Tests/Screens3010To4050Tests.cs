@@ -111,5 +111,66 @@ namespace SettingTool.Tests
                 Assert.Equal(2, s.Requests.Count(q => q.StartsWith("SDW")));
             }
         }
+
+        [Fact]
+        public void Read3022InternationalTable()
+        {
+            using (var s = UnitSession.LogIn(
+                @"{""match"":""SDR 5,1,1-2,*"",""data"":""1400/96000000""}",
+                @"{""match"":""SDR 5,2,1-2,*"",""data"":""1400/64000000""}",
+                @"{""match"":""SDR 5,3,1-2,*"",""data"":""1400/32000000""}"))
+            {
+                var r = s.Read("3022");
+
+                Assert.True(r.Result);
+                var table = r.GetValue<List<(string, int, int, int, int, int, int, int, int)>>("ValueTypes");
+                Assert.Equal(16, table.Count);
+                Assert.Equal(("アメリカ１", 1001, 1051, 15, 10, 5, 15, 10, 5), table[0]);
+                Assert.Equal(("アジア５", 1016, 1066, 15, 10, 5, 15, 10, 5), table[15]);
+                Assert.Equal(10f, r.GetValue<float>("TimeUnit"));
+                var reads = s.Requests.Where(q => q.StartsWith("SDR 5,")).ToList();
+                Assert.Equal(96, reads.Count);
+                Assert.Equal(new[] { "SDR 5,1,1-2,1001", "SDR 5,2,1-2,1001", "SDR 5,3,1-2,1001", "SDR 5,1,1-2,1051", "SDR 5,2,1-2,1051", "SDR 5,3,1-2,1051" }, reads.Take(6));
+                Assert.Equal("SDR 5,3,1-2,1066", reads.Last());
+            }
+        }
+
+        [Fact]
+        public void Write3022InternationalTable()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write("3022", new
+                {
+                    ValueTypes = new List<(string, int, int, int, int, int, int, int, int)> { ("アメリカ１", 1001, 1051, 15, 10, 5, 12, 8, 4) },
+                    TimeUnit = 1.5f,
+                    IsAllDay = false,
+                });
+
+                Assert.True(r.Result);
+                var writes = s.Requests.Where(q => q.StartsWith("SDW")).ToList();
+                Assert.Equal(96, writes.Count);
+                Assert.Equal(new[]
+                {
+                    "SDW 5,1,1-2,1001,0300/96000000", "SDW 5,2,1-2,1001,0300/64000000", "SDW 5,3,1-2,1001,0300/32000000",
+                    "SDW 5,1,1-2,1051,0300/78000000", "SDW 5,2,1-2,1051,0300/50000000", "SDW 5,3,1-2,1051,0300/28000000",
+                    "SDW 5,1,1-2,1002,0300/00000000",
+                }, writes.Take(7));
+                Assert.Equal("SDW 5,3,1-2,1066,0300/00000000", writes.Last());
+            }
+        }
+
+        [Fact]
+        public void Read3022StopsAtTheFirstRefusal()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Read("3022");
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+                Assert.Equal(new[] { "SDR 5,1,1-2,1001" }, s.Requests.Where(q => q.StartsWith("SDR 5,")));
+            }
+        }
     }
 }

@@ -154,7 +154,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // An empty reply is treated as a failure rather than as a table with no values.
             if (responses.Count() == 0)
             {
-                return new ActionResult(false) { Contents = new { Message = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             // _number is set by the read request builder, so this parser must run after it on the
@@ -175,13 +175,13 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 var (result, mnemonic, value2) = @out.Unwrap();
                 if (result == false)
                 {
-                    return new ActionResult(false) { Contents = new { Message = Resources.ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                 }
 
                 // ニーモニックをチェックする。期待値以外の場合はエラー
                 if (mnemonic != Mnemonic.SDR)
                 {
-                    return new ActionResult(false) { Contents = new { Message = Resources.ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                 }
 
                 // Only the first comma-separated item is used, and it must split on '/' into at
@@ -339,20 +339,20 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // to count as successful. Response values are not inspected.
             if (responses.Count() == 0)
             {
-                return new ActionResult(false) { Contents = new { Message = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
             foreach (var o in responses)
             {
                 var (isWraped, mnemonic, value) = o.Unwrap();
                 if (isWraped == false)
                 {
-                    return new ActionResult(false) { Contents = new { Message = Resources.ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                 }
 
                 // ニーモニックをチェックする。期待値以外の場合はエラー
                 if (mnemonic != Mnemonic.SDW)
                 {
-                    return new ActionResult(false) { Contents = new { Message = Resources.ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                 }
             }
 

@@ -33,7 +33,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.Communication.Sequ
             _commandParser = CommandParserChanger.GetCommandParser(actionArgs.Id);
 
             float timeUnitActionResult = 0;
-            var valueTypes = new List<(string, int, int, int, int, int, int, (int, int))>();
+            var valueTypes = new List<(string, int, int, int, int, int, int, int, int)>();
 
             //16回ループ
             var loopCount = Enumerable.Range(1001, 16).ToList();
@@ -84,14 +84,14 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.Communication.Sequ
                     // entry 1016 is returned.
                     timeUnitActionResult = actionResult.GetValue<float>(ParameterKey.TIMEUNIT_KEY);
 
-                    var valueType = actionResult.GetValue<(string, int, int, int, int, int, int, (int, int))>(ParameterKey.VALUETYPE_KEY);
+                    var valueType = actionResult.GetValue<(string, int, int, int, int, int, int, int, int)>(ParameterKey.VALUETYPE_KEY);
                     // One tuple is added per step, so the list length is 16 times the read command
                     // count, e.g. 32 when there are 2 commands.
                     valueTypes.Add(valueType);
 
                 }
             }
-            return new ActionResult(true, new BaseOut<(List<(string, int, int, int, int, int, int, (int, int))>, float)>((valueTypes, timeUnitActionResult)));
+            return new ActionResult(true, new BaseOut<(List<(string, int, int, int, int, int, int, int, int)>, float)>((valueTypes, timeUnitActionResult)));
         }
 
         public ActionResult WriteRequest(ActionArgs actionArgs)

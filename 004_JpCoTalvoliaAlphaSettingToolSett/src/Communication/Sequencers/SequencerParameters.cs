@@ -72,5 +72,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.Communication.Sequ
 
         /// <summary>内線ごとの名称。</summary>
         public List<string> ExtensionNames => Value is ValueTuple<List<string>, List<string>> pair ? pair.Item2 : null;
+
+        /// <summary>国際通話料金テーブル（3022 書き込み時の引数名と同じ）。</summary>
+        public List<(string, int, int, int, int, int, int, int, int)> ValueTypes => Value is ValueTuple<List<(string, int, int, int, int, int, int, int, int)>, float> table ? table.Item1 : null;
+
+        /// <summary>国際通話料金テーブルの時間単位（3022 書き込み時の引数名と同じ）。</summary>
+        public float? TimeUnit => Value is ValueTuple<List<(string, int, int, int, int, int, int, int, int)>, float> table ? table.Item2 : (float?)null;
     }
 }
