@@ -172,5 +172,61 @@ namespace SettingTool.Tests
                 Assert.Equal(new[] { "SDR 5,1,1-2,1001" }, s.Requests.Where(q => q.StartsWith("SDR 5,")));
             }
         }
+
+        [Fact]
+        public void Read3023MobileTable()
+        {
+            using (var s = UnitSession.LogIn(
+                @"{""match"":""SDR 14,1-16,1,1"",""data"":""0A090A01/0A090A02""}",
+                @"{""match"":""SDR 14,*"",""data"":""0A090A09""}",
+                @"{""match"":""SDR 13,0A090A01,1-5,1"",""data"":""0A090A01/0A/00/0100""}",
+                @"{""match"":""SDR 13,*"",""data"":""0A090A02/01/00/0200""}",
+                @"{""match"":""SDR 5,1,1-2,1"",""data"":""0700/78000000""}",
+                @"{""match"":""SDR 5,2,1-2,1"",""data"":""0600/64000000""}",
+                @"{""match"":""SDR 5,3,1-2,1"",""data"":""0500/50000000""}"))
+            {
+                var r = s.Read("3023");
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { ("0901", 1, 3.5, 12, 3.0, 10, 2.5, 8) }, r.GetValue<List<(string, int, double, int, double, int, double, int)>>("ValueTypes"));
+                Assert.Equal(new[]
+                {
+                    "SDR 14,1-16,1,1", "SDR 13,0A090A01,1-5,1", "SDR 13,0A090A02,1-5,1",
+                    "SDR 14,17-32,1,1", "SDR 13,0A090A09,1-5,1", "SDR 14,33-48,1,1", "SDR 13,0A090A09,1-5,1",
+                    "SDR 14,49-64,1,1", "SDR 13,0A090A09,1-5,1", "SDR 14,65-80,1,1", "SDR 13,0A090A09,1-5,1",
+                    "SDR 5,1,1-2,1", "SDR 5,2,1-2,1", "SDR 5,3,1-2,1",
+                }, s.Requests.Where(q => q.StartsWith("SDR 14,") || q.StartsWith("SDR 13,") || q.StartsWith("SDR 5,")));
+            }
+        }
+
+        [Fact]
+        public void Write3023MobileTable()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write("3023", new
+                {
+                    ValueTypes = new List<(string, int, double, int, double, int, double, int)> { ("0901", 1, 3.5, 12, 3.0, 10, 2.5, 8) },
+                    IsAllDay = false,
+                });
+
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "SDW 5,1,1-2,1,0700/78000000", "SDW 5,2,1-2,1,0600/64000000", "SDW 5,3,1-2,1,0500/50000000" },
+                    s.Requests.Where(q => q.StartsWith("SDW")));
+            }
+        }
+
+        [Fact]
+        public void Read3023StopsWhenTheListIsRefused()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Read("3023");
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+                Assert.Equal(new[] { "SDR 14,1-16,1,1" }, s.Requests.Where(q => q.StartsWith("SDR 14,") || q.StartsWith("SDR 13,")));
+            }
+        }
     }
 }

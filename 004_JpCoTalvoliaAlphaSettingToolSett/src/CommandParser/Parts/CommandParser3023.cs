@@ -379,7 +379,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
             return new ActionResult(result)
             {
-                Contents = new Value<List<(string, byte, ushort)>>(details)
+                Contents = new DialInfo<List<(string, byte, ushort)>>(details)
             };
         }
 
