@@ -228,5 +228,48 @@ namespace SettingTool.Tests
                 Assert.Equal(new[] { "SDR 14,1-16,1,1" }, s.Requests.Where(q => q.StartsWith("SDR 14,") || q.StartsWith("SDR 13,")));
             }
         }
+
+        [Theory]
+        [InlineData("4010")]
+        [InlineData("4020")]
+        [InlineData("4040")]
+        public void WritePasswordChange(string id)
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write(id, new { OldPassword = "1234", NewPassword = "5678" });
+
+                Assert.True(r.Result);
+                Assert.Contains("SPW 1234,5678", s.Requests);
+            }
+        }
+
+        [Fact]
+        public void Write4030PasswordCheck()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write("4030", new { CurrentPassword = "1234" });
+
+                Assert.True(r.Result);
+                Assert.Contains("PWI 1234,1", s.Requests);
+            }
+        }
+
+        [Theory]
+        [InlineData("4010")]
+        [InlineData("4020")]
+        [InlineData("4030")]
+        [InlineData("4040")]
+        public void WritePasswordFailsWhenTheUnitRefuses(string id)
+        {
+            using (var s = UnitSession.LogIn(@"{""match"":""SPW *"",""status"":""NAK""}", @"{""match"":""PWI *"",""status"":""NAK""}"))
+            {
+                var r = s.Write(id, new { OldPassword = "1234", NewPassword = "5678", CurrentPassword = "1234" });
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+            }
+        }
     }
 }
