@@ -271,5 +271,29 @@ namespace SettingTool.Tests
                 Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
             }
         }
+
+        [Fact]
+        public void Write4050InitialisesAllPasswords()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var r = s.Write("4050", new { InitializePasswordType = 1 });
+
+                Assert.True(r.Result);
+                Assert.Contains("PWI alluser,1", s.Requests);
+            }
+        }
+
+        [Fact]
+        public void Write4050FailsWhenTheUnitRefuses()
+        {
+            using (var s = UnitSession.LogIn(@"{""match"":""PWI alluser,*"",""status"":""NAK""}"))
+            {
+                var r = s.Write("4050", new { InitializePasswordType = 1 });
+
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+            }
+        }
     }
 }
