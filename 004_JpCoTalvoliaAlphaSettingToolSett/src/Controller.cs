@@ -276,8 +276,10 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl
                         }
                         finally
                         {
-                            // The connection is closed even when the logout request throws.
+                            // The connection is closed, and the user logged out, even when the
+                            // logout request throws.
                             _unitConnect.Close();
+                            _loginUser.Reset();
                         }
                     }
 

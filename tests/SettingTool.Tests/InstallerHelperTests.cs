@@ -24,12 +24,24 @@ namespace SettingTool.Tests
             Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             var extracted = Path.Combine(Path.GetTempPath(), "extracted" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(extracted, "sub"));
-            File.WriteAllText(Path.Combine(OutputDir, "rm_tmp.bat"), "rm -rf \"$1\"\n");
             var name = "iw" + new Random().Next(100000);
             File.Copy("/bin/sleep", Path.Combine(extracted, name));
-            using (var waited = Process.Start(Path.Combine(extracted, name), "1"))
+            for (var attempt = 0; ; attempt++)
             {
-                RunInstallerHelper(extracted, name, waited.MainWindowTitle);
+                File.WriteAllText(Path.Combine(OutputDir, "rm_tmp.bat"), "rm -rf \"$1\"\n");
+                using (var waited = Process.Start(Path.Combine(extracted, name), "1"))
+                {
+                    try
+                    {
+                        RunInstallerHelper(extracted, name, waited.MainWindowTitle);
+                        break;
+                    }
+                    catch (TargetInvocationException e) when (e.InnerException is InvalidOperationException && attempt < 3)
+                    {
+                        // Under Mono, reading the name of a process that exits during the listing throws.
+                        waited.WaitForExit();
+                    }
+                }
             }
 
             Assert.False(File.Exists(Path.Combine(OutputDir, "rm_tmp.bat")));

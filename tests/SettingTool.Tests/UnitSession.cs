@@ -60,7 +60,14 @@ namespace SettingTool.Tests
         {
             if (Controller.IsLogin)
             {
-                Controller.Authenticate(new ActionArgs("9998")).Wait();
+                try
+                {
+                    Controller.Authenticate(new ActionArgs("9998")).Wait();
+                }
+                catch (AggregateException)
+                {
+                    // After Terminate the connection is gone; the failed logout still clears the user.
+                }
             }
             Unit.Dispose();
         }
