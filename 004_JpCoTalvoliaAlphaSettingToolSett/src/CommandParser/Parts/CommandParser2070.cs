@@ -46,14 +46,14 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         /// </summary>
         private readonly Func<IEnumerable<string>, ActionResult> AnalyzeReadCalendarClockResponse = responses =>
         {
-            if (responses.Count() == 0) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (responses.Count() == 0) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             // ElementAt(0) is safe only because of the empty check above.
             var (isMatched, command, parameter) = responses.ElementAt(0).Unwrap();
 
-            if (!isMatched) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (!isMatched) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
-            if (command != Mnemonic.SDR) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (command != Mnemonic.SDR) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             bool AutomaticGrantFlg;
             // The device reports the automatic restart flag only as "00" (manual) or "01" (auto).
@@ -69,7 +69,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             }
             else
             {
-                return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+                return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
             }
 
             // The flag is returned as a bool so that the write side can map it back to "00"/"01".
@@ -114,15 +114,15 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         /// </summary>
         private readonly Func<IEnumerable<string>, ActionResult> AnalyzWriteSystemRebootSettingsResponse = responses =>
         {
-            if (responses.Count() == 0) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (responses.Count() == 0) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             var (isMatched, command, parameter) = responses.ElementAt(0).Unwrap();
 
-            if (!isMatched) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (!isMatched) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             // A write is counted as successful when the reply is echoed as SDW; its parameter is
             // not checked.
-            if (command != Mnemonic.SDW) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (command != Mnemonic.SDW) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             return new ActionResult(true);
         };
