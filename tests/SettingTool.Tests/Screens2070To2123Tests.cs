@@ -48,5 +48,39 @@ namespace SettingTool.Tests
                 Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
             }
         }
+
+        [Fact]
+        public void Read2080()
+        {
+            using (var s = UnitSession.LogIn(Rule("SDR 201,22,1-2,1", "02/0A")))
+            {
+                var r = s.Read("2080");
+                Assert.True(r.Result);
+                Assert.Equal("02", r.GetValue<string>("Box1"));
+                Assert.Equal("6", r.GetValue<string>("Box2"));
+                Assert.Contains("SDR 201,22,1-2,1", s.Requests);
+            }
+        }
+
+        [Fact]
+        public void Write2080()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                Assert.True(s.Write("2080", new { Box1 = 2, Box2 = 6 }).Result);
+                Assert.Contains("SDW 201,22,1-2,1,02/0A", s.Requests);
+            }
+        }
+
+        [Fact]
+        public void Read2080WithoutCountFieldFails()
+        {
+            using (var s = UnitSession.LogIn(Rule("SDR 201,22,1-2,1", "02")))
+            {
+                var r = s.Read("2080");
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+            }
+        }
     }
 }

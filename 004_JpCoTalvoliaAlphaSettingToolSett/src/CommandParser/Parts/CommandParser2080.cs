@@ -49,17 +49,17 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         {
             // An empty reply list is reported as a read/write failure rather than throwing from
             // the element access below.
-            if (responses.Count() == 0) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (responses.Count() == 0) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             var response = responses.ElementAtOrDefault(0);
             // Unwrap splits the reply into its mnemonic and parameter; isMatched is false when the
             // reply does not have the expected shape.
             var (isMatched, command, parameter) = response.Unwrap();
 
-            if (!isMatched) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (!isMatched) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             // Only an SDR echo counts as a reply to this read; any other mnemonic is a failure.
-            if (command != Mnemonic.SDR) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (command != Mnemonic.SDR) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             // The parameter has the form "table/count"; the first field is passed on unchanged as
             // the table number.
@@ -73,7 +73,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // A missing field on either side of "/" makes the whole read fail, so a partial
             // setting is never returned.
             if (string.IsNullOrEmpty(Box1) || string.IsNullOrEmpty(Box2))
-                return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+                return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             return new ActionResult(true)
             {
@@ -119,15 +119,15 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         /// </summary>
         private readonly Func<IEnumerable<string>, ActionResult> AnalyzeWriteIndividualPhoneBookControlResponse = responses =>
         {
-            if (responses.Count() == 0) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (responses.Count() == 0) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             var response = responses.ElementAtOrDefault(0);
             var (isMatched, command, parameter) = response.Unwrap();
 
-            if (!isMatched) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (!isMatched) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             // The write reply carries no data, so an SDW echo alone means success.
-            if (command != Mnemonic.SDW) return new ActionResult(false) { Contents = new ErrorMessage<string>(Resources.ReadWriteFail) };
+            if (command != Mnemonic.SDW) return new ActionResult(false) { Contents = new ErrorMessage(Resources.ReadWriteFail) };
 
             return new ActionResult(true);
         };
