@@ -82,5 +82,52 @@ namespace SettingTool.Tests
                 Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
             }
         }
+
+        /// <summary>The contents ViewModel2090.ReadAction sends; the keys asserted are the ones it reads back.</summary>
+        private static object ViewModel2090Contents() => new
+        {
+            ExtensionNumbers = new List<string>(),
+            TerminalNames = new List<string>(),
+            TerminalTypes = new List<string>(),
+            IPAddresses = new List<string>(),
+        };
+
+        [Fact]
+        public void Read2090()
+        {
+            using (var s = UnitSession.LogIn(
+                Rule("SDR 136,1,1,1-100", "C9/00/C9"),
+                Rule("SDR 136,1,1,*", Repeat("00", 4)),
+                Rule("ATE 1", "1,C9,,,,,,,,,,2A1,Desk1,,,,,,,,"),
+                Rule("ATE 3", "3,C9,,,,,,,,,,2A3,Desk3,,,,,,,,"),
+                Rule("PDR 2,3,1,1,1,5", "C0A8000A"),
+                Rule("PDR 2,3,1,1,3,5", "C0A8000C")))
+            {
+                var r = s.Read("2090", ViewModel2090Contents());
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "NX-24IPTEL", "NX-24IPTEL" }, r.GetValue("TerminalTypes") as List<string>);
+                Assert.Equal(new[] { "201", "203" }, r.GetValue("ExtensionNumbers") as List<string>);
+                Assert.Equal(new[] { "Desk1", "Desk3" }, r.GetValue("TerminalNames") as List<string>);
+                Assert.Equal(new[] { "192.168.0.10", "192.168.0.12" }, r.GetValue("IPAddresses") as List<string>);
+                Assert.Equal(new[]
+                {
+                    "SDR 136,1,1,1-100", "SDR 136,1,1,101-200", "SDR 136,1,1,201-300", "SDR 136,1,1,301-400",
+                    "SDR 136,1,1,401-500", "SDR 136,1,1,501-576",
+                    "ATE 1", "ATE 3", "PDR 2,3,1,1,1,5", "PDR 2,3,1,1,3,5",
+                }, s.Requests.SkipWhile(q => !q.StartsWith("SDR 136")).Take(10));
+            }
+        }
+
+        [Fact]
+        public void Read2090StopsWhenTerminalListIsRefused()
+        {
+            using (var s = UnitSession.LogIn(Nak("SDR 136,1,1,1-100")))
+            {
+                var r = s.Read("2090", ViewModel2090Contents());
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+                Assert.DoesNotContain(s.Requests, q => q.StartsWith("ATE") || q.StartsWith("PDR"));
+            }
+        }
     }
 }

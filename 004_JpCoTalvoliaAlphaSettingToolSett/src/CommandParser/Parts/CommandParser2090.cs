@@ -59,8 +59,8 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         private readonly Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>> MakeReadTerminalRegInfCommand =
                 (actionArgs, commandArgs) =>
                 {
-                    // The terminal numbers come from a prior read, normally the tenNumbers list
-                    // from the terminal type result.
+                    // The terminal numbers come from step 1, the TEN list of the terminal type
+                    // result.
                     var tenNumbers = commandArgs["1"].GetValue<List<string>>("TEN");
                     // With no terminals there is nothing to read, so an empty request list is
                     // returned instead of a box with no commands.
@@ -100,7 +100,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     // which return success with empty lists.
                     if(responses.Count() == 0)
                     {
-                        return new ActionResult(false, null) { Contents = new { Message = Resources.ReadWriteFail } };
+                        return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                     }
 
                     var tenNumber = 1;
@@ -115,12 +115,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         // results gathered so far are discarded.
                         if(!isSuccess)
                         {
-                            return new ActionResult(false, null) { Contents = new { Message = Resources.ReadWriteFail } };
+                            return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                         }
 
                         if(mnemonic != Mnemonic.SDR)
                         {
-                            return new ActionResult(false, null) { Contents = new { Message = Resources.ReadWriteFail } };
+                            return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                         }
 
                         str.Unchain("/").ToList().ForEach(
@@ -138,7 +138,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                             });
                     }
 
-                    return new ActionResult(true,null) { Contents = new { terminalTypes, tenNumbers } };
+                    return new ActionResult(true,null) { Contents = new { TerminalTypes = terminalTypes, TEN = tenNumbers } };
                 };
 
 
@@ -152,12 +152,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         var (isSuccess, mnemonic, str) = result.Unwrap();
                         if(!isSuccess)
                         {
-                            return new ActionResult(false, null) { Contents = new { Message = Resources.ReadWriteFail } };
+                            return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                         }
 
                         if(mnemonic != Mnemonic.ATE)
                         {
-                            return new ActionResult(false, null) { Contents = new { Message = Resources.ReadWriteFail } };
+                            return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                         }
 
                         // Field 0x0B (the twelfth) holds the dial number in BCD. A short or empty
@@ -177,7 +177,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         rings.Add(ring);
                     }
 
-                    return new ActionResult(true,null) { Contents = new { dials, rings } };
+                    return new ActionResult(true,null) { Contents = new { ExtensionNumbers = dials, TerminalNames = rings } };
                 };
 
         private readonly Func<IEnumerable<string>, ActionResult> AnalyzeReadIpKtAddressResponse =
@@ -189,12 +189,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         var (isSuccess, mnemonic, str) = result.Unwrap();
                         if(!isSuccess)
                         {
-                            return new ActionResult(false, null) { Contents = new { Message = Resources.ReadWriteFail } };
+                            return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                         }
 
                         if(mnemonic != Mnemonic.PDR)
                         {
-                            return new ActionResult(false, null) { Contents = new { Message = Resources.ReadWriteFail } };
+                            return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                         }
 
                         // Each two hex characters give one decimal octet, so "C0A80001" becomes
@@ -207,7 +207,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         addresses.Add(address);
                     }
 
-                    return new ActionResult(true,null) { Contents = new { addresses } };
+                    return new ActionResult(true,null) { Contents = new { IPAddresses = addresses } };
                 };
     }
 }
