@@ -129,5 +129,39 @@ namespace SettingTool.Tests
                 Assert.DoesNotContain(s.Requests, q => q.StartsWith("ATE") || q.StartsWith("PDR"));
             }
         }
+
+        [Fact]
+        public void Read2100()
+        {
+            using (var s = UnitSession.LogIn(Rule("FCK", "201,2,3,1,2")))
+            {
+                var r = s.Read("2100");
+                Assert.True(r.Result);
+                Assert.Equal(new ushort[] { 201, 2, 3, 1, 2 }, r.GetValue("FirmwareVersion") as List<ushort>);
+                Assert.Contains("FCK", s.Requests);
+            }
+        }
+
+        [Fact]
+        public void Write2100ChecksThenDownloads()
+        {
+            using (var s = UnitSession.LogIn(Rule("FCK", "201,2,3,1,2")))
+            {
+                Assert.True(s.Write("2100").Result);
+                Assert.Equal(new[] { "FCK", "FDL" }, s.Requests.SkipWhile(q => q != "FCK").Take(2));
+            }
+        }
+
+        [Fact]
+        public void Write2100BadVersionStopsBeforeDownload()
+        {
+            using (var s = UnitSession.LogIn(Rule("FCK", "201,4,3,1,2")))
+            {
+                var r = s.Write("2100");
+                Assert.False(r.Result);
+                Assert.Equal(Resources.FirmwareCheckError, r.GetValue<string>("ValidationError"));
+                Assert.DoesNotContain("FDL", s.Requests);
+            }
+        }
     }
 }
