@@ -163,5 +163,40 @@ namespace SettingTool.Tests
                 Assert.DoesNotContain("FDL", s.Requests);
             }
         }
+
+        [Fact]
+        public void Read2110()
+        {
+            var names = Enumerable.Range(1, 8).Select(i => "42656C6C3" + i);
+            using (var s = UnitSession.LogIn(Rule("SDR 145,8,1-8,1", string.Join("/", names))))
+            {
+                var r = s.Read("2110");
+                Assert.True(r.Result);
+                Assert.Equal(Enumerable.Range(1, 8).Select(i => "Bell" + i), r.GetValue("MelodyName") as List<string>);
+                Assert.Contains("SDR 145,8,1-8,1", s.Requests);
+            }
+        }
+
+        [Fact]
+        public void Write2110()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var names = new List<string> { "ベル1", "ベル2", "メロディ", "ベル1", "ベル1", "ベル1", "ベル1", "ベル2" };
+                Assert.True(s.Write("2110", new { MelodyName = names }).Result);
+                Assert.Contains("SDW 145,8,1-8,1,8378838B31/8378838B32/8381838D83668342/8378838B31/8378838B31/8378838B31/8378838B31/8378838B32", s.Requests);
+            }
+        }
+
+        [Fact]
+        public void Write2110RefusedFails()
+        {
+            using (var s = UnitSession.LogIn(Nak("SDW 145,8,1-8,1,*")))
+            {
+                var r = s.Write("2110", new { MelodyName = Enumerable.Repeat("Bell", 8).ToList() });
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+            }
+        }
     }
 }
