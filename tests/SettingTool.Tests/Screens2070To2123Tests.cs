@@ -198,5 +198,38 @@ namespace SettingTool.Tests
                 Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
             }
         }
+
+        [Fact]
+        public void Read2121()
+        {
+            using (var s = UnitSession.LogIn(Rule("SDR 2,1-60,1", "0101/0211/" + Repeat("0000", 58))))
+            {
+                var r = s.Read("2121");
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "0101", "0211" }.Concat(Enumerable.Repeat("0000", 58)), r.GetValue("Holidays") as List<string>);
+                Assert.Contains("SDR 2,1-60,1", s.Requests);
+            }
+        }
+
+        [Fact]
+        public void Write2121()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                Assert.True(s.Write("2121", new { Holidays = new List<string> { "0101", "0211" } }).Result);
+                Assert.Contains("SDW 2,1-60,1,0101/0211/" + Repeat("0000", 58), s.Requests);
+            }
+        }
+
+        [Fact]
+        public void Read2121RefusedFails()
+        {
+            using (var s = UnitSession.LogIn(Nak("SDR 2,1-60,1")))
+            {
+                var r = s.Read("2121");
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+            }
+        }
     }
 }
