@@ -231,5 +231,45 @@ namespace SettingTool.Tests
                 Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
             }
         }
+
+        [Fact]
+        public void Read2122()
+        {
+            using (var s = UnitSession.LogIn(Rule("SDR 3,1-7,1", "010000000000/" + Repeat("000000000000", 5) + "/000000000100")))
+            {
+                var r = s.Read("2122");
+                Assert.True(r.Result);
+                var cells = r.GetValue("DayOfWeekOff") as List<string>;
+                Assert.Equal(35, cells.Count);
+                Assert.Equal("01", cells[0]);
+                Assert.Equal("01", cells[7 * 4 + 6]);
+                Assert.Equal(33, cells.Count(c => c == "00"));
+                Assert.Contains("SDR 3,1-7,1", s.Requests);
+            }
+        }
+
+        [Fact]
+        public void Write2122()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var offs = Enumerable.Repeat("1", 35).ToList();
+                offs[0] = "0";
+                offs[7 * 4 + 6] = "0";
+                Assert.True(s.Write("2122", new { DayOfWeekOff = offs }).Result);
+                Assert.Contains("SDW 3,1-7,1,010000000000/" + Repeat("000000000000", 5) + "/000000000100", s.Requests);
+            }
+        }
+
+        [Fact]
+        public void Write2122RefusedFails()
+        {
+            using (var s = UnitSession.LogIn(Nak("SDW 3,1-7,1,*")))
+            {
+                var r = s.Write("2122", new { DayOfWeekOff = Enumerable.Repeat("1", 35).ToList() });
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+            }
+        }
     }
 }
