@@ -271,5 +271,55 @@ namespace SettingTool.Tests
                 Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
             }
         }
+
+        [Fact]
+        public void Read2123()
+        {
+            using (var s = UnitSession.LogIn(
+                Rule("SDR 4,1-7,1", "05/06/05/05/05/05/0C"),
+                Rule("SDR 5,1-10,1", Repeat("08300100", 10)),
+                Rule("SDR *,1-10,1", Repeat("17000200", 10))))
+            {
+                var r = s.Read("2123");
+                Assert.True(r.Result);
+                Assert.Equal(new[] { "0", "1", "0", "0", "0", "0", "7" }, r.GetValue("PatternEachWeekday") as List<string>);
+                var times = r.GetValue("ChangeTimes") as List<string>;
+                var modes = r.GetValue("SystemModes") as List<string>;
+                Assert.Equal(Enumerable.Repeat("0830", 10).Concat(Enumerable.Repeat("1700", 70)), times);
+                Assert.Equal(Enumerable.Repeat("1", 10).Concat(Enumerable.Repeat("2", 70)), modes);
+                Assert.Equal(new[] { "SDR 4,1-7,1" }.Concat(Enumerable.Range(5, 8).Select(n => "SDR " + n + ",1-10,1")),
+                    s.Requests.SkipWhile(q => q != "SDR 4,1-7,1").Take(9));
+            }
+        }
+
+        [Fact]
+        public void Write2123()
+        {
+            using (var s = UnitSession.LogIn())
+            {
+                var contents = new
+                {
+                    PatternEachWeekday = new List<string> { "0", "1", "0", "0", "0", "0", "7" },
+                    ChangeTimes = Enumerable.Repeat("0830", 10).Concat(Enumerable.Repeat("1700", 70)).ToList(),
+                    SystemModes = Enumerable.Repeat("1", 10).Concat(Enumerable.Repeat("2", 70)).ToList(),
+                };
+                Assert.True(s.Write("2123", contents).Result);
+                Assert.Equal(new[] { "SDW 4,1-7,1,05/06/05/05/05/05/0C", "SDW 5,1-10,1," + Repeat("08300100", 10) }
+                        .Concat(Enumerable.Range(6, 7).Select(n => "SDW " + n + ",1-10,1," + Repeat("17000200", 10))),
+                    s.Requests.SkipWhile(q => !q.StartsWith("SDW 4,")).Take(9));
+            }
+        }
+
+        [Fact]
+        public void Read2123WrongWeekdayCountStops()
+        {
+            using (var s = UnitSession.LogIn(Rule("SDR 4,1-7,1", "05/06/05/05/05/05")))
+            {
+                var r = s.Read("2123");
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+                Assert.DoesNotContain("SDR 5,1-10,1", s.Requests);
+            }
+        }
     }
 }

@@ -62,14 +62,14 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // ChangeTimes and SystemModes must each hold at least 80 entries, or GetRange throws
             // ArgumentException. Pattern n takes entries (n-1)*10 to (n-1)*10+9, so pattern 3
             // takes entries 20-29.
-            var modePattern1 = GetModePatternStr(changeTimes.GetRange(0, 10), systemModes.GetRange(0, 10));
-            var modePattern2 = GetModePatternStr(changeTimes.GetRange(10, 10), systemModes.GetRange(10, 10));
-            var modePattern3 = GetModePatternStr(changeTimes.GetRange(20, 10), systemModes.GetRange(20, 10));
-            var modePattern4 = GetModePatternStr(changeTimes.GetRange(30, 10), systemModes.GetRange(30, 10));
-            var modePattern5 = GetModePatternStr(changeTimes.GetRange(40, 10), systemModes.GetRange(40, 10));
-            var modePattern6 = GetModePatternStr(changeTimes.GetRange(50, 10), systemModes.GetRange(50, 10));
-            var modePattern7 = GetModePatternStr(changeTimes.GetRange(60, 10), systemModes.GetRange(60, 10));
-            var modePattern8 = GetModePatternStr(changeTimes.GetRange(70, 10), systemModes.GetRange(70, 10));
+            var modePattern1 = changeTimes.GetRange(0, 10).GetModePatternStr(systemModes.GetRange(0, 10));
+            var modePattern2 = changeTimes.GetRange(10, 10).GetModePatternStr(systemModes.GetRange(10, 10));
+            var modePattern3 = changeTimes.GetRange(20, 10).GetModePatternStr(systemModes.GetRange(20, 10));
+            var modePattern4 = changeTimes.GetRange(30, 10).GetModePatternStr(systemModes.GetRange(30, 10));
+            var modePattern5 = changeTimes.GetRange(40, 10).GetModePatternStr(systemModes.GetRange(40, 10));
+            var modePattern6 = changeTimes.GetRange(50, 10).GetModePatternStr(systemModes.GetRange(50, 10));
+            var modePattern7 = changeTimes.GetRange(60, 10).GetModePatternStr(systemModes.GetRange(60, 10));
+            var modePattern8 = changeTimes.GetRange(70, 10).GetModePatternStr(systemModes.GetRange(70, 10));
             // The weekday table (element 4) is sent first, then patterns 1-8 as elements 5-12.
             // Element n holds pattern n-4, the same numbering the read uses.
             var commands = Container(
@@ -93,25 +93,25 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // With no reply there is nothing to unwrap, so the read fails before ElementAt.
             if (responses.Count() == 0)
             {
-                return new ActionResult(false) { Contents = new { MessageToDialog = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
             // Only the first response is parsed, because the read sends a single command for slots
             // 1-7 of element 4.
             var (isUnwrap, mnemonic, stringValue) = responses.ElementAt(0).Unwrap();
             if (!isUnwrap)
             {
-                return new ActionResult(false) { Contents = new { MessageToDialog = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
             if (mnemonic != Mnemonic.SDR)
             {
-                return new ActionResult(false) { Contents = new { MessageToDialog = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
             var patternEachWeekday = new List<string>();
             stringValue.Split('/').ToList().ForEach(m => patternEachWeekday.Add(m.ToPatternNumber()));
             // The count is checked after conversion and must be exactly one pattern per weekday.
             if (patternEachWeekday.Count != 7)
             {
-                return new ActionResult(false) { Contents = new { MessageToDialog = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
             return new ActionResult(true) { Contents = new { PatternEachWeekday = patternEachWeekday } };
         };
@@ -124,7 +124,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // With no replies the read fails here, before the count check below.
             if (responses.Count() == 0)
             {
-                return new ActionResult(false) { Contents = new { MessageToDialog = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
             var changeTimes = new List<string>();
             var systemModes = new List<string>();
@@ -133,11 +133,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 var (isUnwrap, mnemonic, mode) = response.Unwrap();
                 if (!isUnwrap)
                 {
-                    return new ActionResult(false) { Contents = new { MessageToDialog = Resources.ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                 }
                 if (mnemonic != Mnemonic.SDR)
                 {
-                    return new ActionResult(false) { Contents = new { MessageToDialog = Resources.ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                 }
                 mode.Split('/').ToList().ForEach(m =>
                 {
@@ -152,7 +152,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // whole read, so a partial result is never returned.
             if (changeTimes.Count != 80 || systemModes.Count != 80)
             {
-                return new ActionResult(false) { Contents = new { MessageToDialog = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
             return new ActionResult(true) { Contents = new { ChangeTimes = changeTimes, SystemModes = systemModes } };
         };
@@ -164,7 +164,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         {
             if (responses.Count() == 0)
             {
-                return new ActionResult(false) { Contents = new { MessageToDialog = Resources.ReadWriteFail } };
+                return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
             // Every reply must unwrap and echo SDW. A single bad reply fails the whole write,
             // though earlier commands may already have been applied.
@@ -173,11 +173,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 var (isUnwrap, mnemonic, _) = response.Unwrap();
                 if (!isUnwrap)
                 {
-                    return new ActionResult(false) { Contents = new { MessageToDialog = Resources.ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                 }
                 if (mnemonic != Mnemonic.SDW)
                 {
-                    return new ActionResult(false) { Contents = new { MessageToDialog = Resources.ReadWriteFail } };
+                    return new ActionResult(false) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                 }
             }
             return new ActionResult(true);
