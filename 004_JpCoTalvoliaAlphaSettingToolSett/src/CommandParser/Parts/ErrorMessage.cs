@@ -1,7 +1,7 @@
 namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Parts
 {
     /// <summary>
-    /// 失敗時のメッセージを保持する処理結果です（1070、1100、4050）。
+    /// 失敗時のメッセージを保持する処理結果です（1070、1100、2070、2080、4050）。
     /// </summary>
     internal class ErrorMessage
     {
