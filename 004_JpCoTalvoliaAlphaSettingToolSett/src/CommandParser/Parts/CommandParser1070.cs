@@ -179,33 +179,33 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // must use the same key in all four tables so the command and its analyser pair up.
             _readCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                { "1", qy },
-                { "2", qz },
-                { "3", ra },
+                { "1", MakeReadSourceExtensionNumberCommand },
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                 { "4", MakeReadHeadSetCommand },
             };
 
             _readResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>
             {
-                { "1", rc },
-                { "2", rd },
-                { "3", re },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult },
+                { "3", ParseReadTypeOfTerminalResult },
                 { "4", AnalyzeReadHeadSetLiteResponse },
             };
 
             _writeCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                { "1", qy },
-                { "2", qz },
-                { "3", ra },
+                { "1", MakeReadSourceExtensionNumberCommand },
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                 { "4", MakeWriteHeadSetCommand },
             };
 
             _writeResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>
             {
-                { "1", rc },
-                { "2", rd },
-                { "3", re },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult },
+                { "3", ParseReadTypeOfTerminalResult },
                 { "4", AnalyzeWriteHeadSetLiteResponse },
             };
         }
