@@ -229,11 +229,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 };
             }
 
-            // On success the content is a (name, type) pair, which later steps read as the type
-            // used for commands.
+            // On success the content is the name and the type, which later steps read as the
+            // type used for commands.
             return new ActionResult(true)
             {
-                Contents = new MessageResult<(string, TerminalType)>((responseOfTerminalTypeExt, terminalTypeForCommand)),
+                Contents = new TerminalTypeExtResult(responseOfTerminalTypeExt, terminalTypeForCommand),
             };
         };
 
@@ -291,7 +291,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
             return new ActionResult(true)
             {
-                Contents = new MessageResult<(string, int)>((response, extLineKey)),
+                Contents = new AteResult(response, extLineKey),
             };
         };
 
@@ -362,7 +362,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
             return new ActionResult(true)
             {
-                Contents = new MessageResult<(List<int>, List<int>, List<string>)>((lineType, customizedConfigs, results)),
+                Contents = new LineKeyLampResult(lineType, customizedConfigs, results),
             };
         };
 
@@ -457,14 +457,14 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // "1" to "5", and each command builder must keep the same key as its result analyzer.
             _readCommandParsers = new Dictionary<string, System.Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                // ターミナルタイプ情報を取得するコマンドを作成する
-                { "1", MakeReadTerminalTypeCommand},
-                // 回線キー数を取得するコマンドを作成する
-                { "2", MakeReadLineKeyCommand},
+                // 内線番号から端末番号(TEN)を取得するコマンドを作成する
+                { "1", MakeReadSourceExtensionNumberCommand},
+                // Web設定の可否を取得するコマンドを作成する
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand},
 
-                { "3", MakeReadTerminalTypeExtCommand},
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand},
 
-                { "4", MakeReadVersionCommand},
+                { "4", MakeReadPhonebookPhonebookRegisteredNumberOfDigitsCommand},
 
                 // AT回線キーランプ設定を取得するコマンドを作成する
                 { "5", MakeReadAteCommand},
@@ -474,14 +474,14 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
             _readResultParsers = new Dictionary<string, System.Func<IEnumerable<string>, ActionResult>>
             {
-                // ターミナルタイプ情報の応答を解析する
-                { "1", AnalyzeReadTerminalTypeResponse},
-                // 回線キー数の応答を解析する
-                { "2", AnalyzeReadLineKeyResponse},
+                // 端末番号(TEN)の応答を解析する
+                { "1", ParseReadExtensionNumberResult},
+                // Web設定の可否の応答を解析する
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult},
                 // ターミナルタイプ拡張情報を解析する
                 { "3", AnalyzeReadTerminalTypeExtResponse},
 
-                { "4", AnalyzeReadVersionResponse},
+                { "4", ParseReadSignalNumberResult},
 
                 // AT応答の応答を解析する
                 { "5", AnalyzeAteResponse},
@@ -489,16 +489,16 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 { "6", AnalyzeReadLineKeyLampResponse},
             };
 
-            // The write sequence first reads the terminal type, line-key count and extended type
-            // again, so the model check runs before anything is written.
+            // The write sequence first reads the TEN, the Web-setting permission and the extended
+            // type again, so the model check runs before anything is written.
             _writeCommandParsers = new Dictionary<string, System.Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                // ターミナルタイプ情報を取得するコマンドを作成する
-                { "1", MakeReadTerminalTypeCommand},
-                // 回線キー数を取得するコマンドを作成する
-                { "2", MakeReadLineKeyCommand},
+                // 内線番号から端末番号(TEN)を取得するコマンドを作成する
+                { "1", MakeReadSourceExtensionNumberCommand},
+                // Web設定の可否を取得するコマンドを作成する
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand},
                 // ターミナルタイプ拡張情報を取得するコマンドを作成する
-                { "3", MakeReadTerminalTypeExtCommand},
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand},
 
                 // AT応答を設定するコマンドを作成する
                 { "4", MakeWriteAteCommand},
@@ -508,10 +508,10 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
             _writeResultParsers = new Dictionary<string, System.Func<IEnumerable<string>, ActionResult>>
             {
-                // ターミナルタイプ情報の応答を解析する
-                { "1", AnalyzeReadTerminalTypeResponse},
-                // 回線キー数の応答を解析する
-                { "2", AnalyzeReadLineKeyResponse},
+                // 端末番号(TEN)の応答を解析する
+                { "1", ParseReadExtensionNumberResult},
+                // Web設定の可否の応答を解析する
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult},
                 // ターミナルタイプ拡張情報の応答を解析する
                 { "3", AnalyzeReadTerminalTypeExtResponse},
 
