@@ -108,7 +108,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 if (responses.Count() == 0) {
                     return new ActionResult(false)
                     {
-                        Contents = new { Message = Resources.ReadWriteFail }
+                        Contents = new { ValidationError = Resources.ReadWriteFail }
                     };
                 }
                 var start = string.Empty;
@@ -135,12 +135,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         case 0:
                             if (!isCorrect) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             if (mnemonic != Mnemonic.SDR) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             start = value.ToDec<int>();
@@ -149,12 +149,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         case 1:
                             if (!isCorrect) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             if (mnemonic != Mnemonic.SDR) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             target = value.ToDec<int>();
@@ -163,12 +163,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         case 2:
                             if (!isCorrect) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             if (mnemonic != Mnemonic.SDR) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             type = value.ToDec<int>();
@@ -177,12 +177,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         case 3:
                             if (!isCorrect) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             if (mnemonic != Mnemonic.SDR) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             outline = value.FromDialHex();
@@ -191,12 +191,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         case 4:
                             if (!isCorrect) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             if (mnemonic != Mnemonic.SDR) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             inline = value.FromDialHex();
@@ -205,12 +205,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         case 5:
                             if (!isCorrect) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             if (mnemonic != Mnemonic.SDR) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             // This slot is filled from the 192,2 reply, the same item the write
@@ -221,12 +221,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         case 6:
                             if (!isCorrect) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             if (mnemonic != Mnemonic.SDR) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             // User name and password are stored padded with NUL characters, so
@@ -237,12 +237,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         case 7:
                             if (!isCorrect) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             if (mnemonic != Mnemonic.SDR) {
                                 return new ActionResult(false) {
-                                    Contents = new { Message = Resources.ReadWriteFail }
+                                    Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
                             pass = value.FromSJISCodes().TrimEnd('\0');
@@ -269,7 +269,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 // never reported as success.
                 if (responses.Count() == 0) {
                     return new ActionResult(false) {
-                        Contents = new { Message = Resources.ReadWriteFail }
+                        Contents = new { ValidationError = Resources.ReadWriteFail }
                     };
                 }
                 foreach (var item in responses)
@@ -285,18 +285,18 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                             error = Resources.TerminalTypeIsInvalid;
                         }
                         return new ActionResult(false) {
-                            Contents = new { Message = error }
+                            Contents = new { ValidationError = error }
                         };
                     }
                     // A correct reply that is not SDW still fails the write, because it means the
                     // reply does not belong to a write command.
                     if (mnemonic != Mnemonic.SDW) {
                         return new ActionResult(false) {
-                            Contents = new { Message = Resources.ReadWriteFail }
+                            Contents = new { ValidationError = Resources.ReadWriteFail }
                         };
                     }
                 }
-                // Success carries no Contents; only failures include a Message.
+                // Success carries no Contents; only failures include a ValidationError.
                 return new ActionResult(true);
             };
 
@@ -306,17 +306,17 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // specific to the SIP terminal.
             _readCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                ["1"] = MakeReadTEN_1_Command,
-                ["2"] = MakeReadTEN_2_Command,
-                ["3"] = MakeReadTEN_3_Command,
+                ["1"] = MakeReadSourceExtensionNumberCommand,
+                ["2"] = MakeReadPhonebookSpecialNumberSignalTypeCommand,
+                ["3"] = MakeReadPhonebookPhonebookNumberSignalTypeCommand,
                 ["4"] = MakeReadSipTerminalCommand
             };
 
             _readResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>
             {
-                ["1"] = AnalyzeReadTEN_1_Response,
-                ["2"] = AnalyzeReadTEN_2_Response,
-                ["3"] = AnalyzeReadTEN_3_Response,
+                ["1"] = ParseReadExtensionNumberResult,
+                ["2"] = ParseReadPhonebookSpecialNumberSignalTypeResult,
+                ["3"] = ParseReadTypeOfTerminalResult,
                 ["4"] = AnalyzeReadSipTerminalResponse
             };
         
@@ -324,17 +324,17 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // keys perform reads even when a write is requested.
             _writeCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                ["1"] = MakeReadTEN_1_Command,
-                ["2"] = MakeReadTEN_2_Command,
-                ["3"] = MakeReadTEN_3_Command,
+                ["1"] = MakeReadSourceExtensionNumberCommand,
+                ["2"] = MakeReadPhonebookSpecialNumberSignalTypeCommand,
+                ["3"] = MakeReadPhonebookPhonebookNumberSignalTypeCommand,
                 ["4"] = MakeWriteiSipTerminalCommand
             };
 
             _writeResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>
             {
-                ["1"] = AnalyzeReadTEN_1_Response,
-                ["2"] = AnalyzeReadTEN_2_Response,
-                ["3"] = AnalyzeReadTEN_3_Response,
+                ["1"] = ParseReadExtensionNumberResult,
+                ["2"] = ParseReadPhonebookSpecialNumberSignalTypeResult,
+                ["3"] = ParseReadTypeOfTerminalResult,
                 ["4"] = AnalyzeWriteSipTerminalResponse
             };
         }
