@@ -225,33 +225,33 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // Key "4" is the backlight step and must match across all four tables.
             _readCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                { "1", qy },
-                { "2", qz },
-                { "3", ra },
+                { "1", MakeReadSourceExtensionNumberCommand },
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                 { "4", MakeReadBackLiteCommand },
             };
 
             _readResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>
             {
-                { "1", rc },
-                { "2", rd },
-                { "3", re },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult },
+                { "3", ParseReadTypeOfTerminalResult },
                 { "4", AnalyzeReadReadBackLiteResponse },
             };
 
             _writeCommandParsers = new Dictionary<string, Func<ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>>>
             {
-                { "1", qy },
-                { "2", qz },
-                { "3", ra },
+                { "1", MakeReadSourceExtensionNumberCommand },
+                { "2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
+                { "3", MakeReadPhonebookPhonebookNumberSignalTypeCommand },
                 { "4", MakeWriteBackLiteCommand },
             };
 
             _writeResultParsers = new Dictionary<string, Func<IEnumerable<string>, ActionResult>>
             {
-                { "1", rc },
-                { "2", rd },
-                { "3", re },
+                { "1", ParseReadExtensionNumberResult },
+                { "2", ParseReadPhonebookSpecialNumberSignalTypeResult },
+                { "3", ParseReadTypeOfTerminalResult },
                 { "4", AnalyzeWriteReadBackLiteResponse },
             };
         }
