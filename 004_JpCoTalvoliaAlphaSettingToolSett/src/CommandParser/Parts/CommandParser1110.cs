@@ -34,7 +34,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 #region AUTO GENERATED CODE
                 if (responses.Count() == 0)
                 {
-                    return new ActionResult(false, null) { Contents = new { Resources.ReadWriteFail } };
+                    return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                 }
 
                 var statusLists = new List<string>();
@@ -44,7 +44,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     // Only the first reply is read, and a reply without a status code fails before
                     // its mnemonic is checked.
                     var (hasStatusCode, mnemonic, body) = responses.FirstOrDefault().Unwrap();
-                    if (!hasStatusCode) { return new ActionResult(false, null) { Contents = new { Resources.ReadWriteFail } }; };
+                    if (!hasStatusCode) { return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } }; };
                     if (mnemonic == Mnemonic.SDR)
                     {
                         // The hex body is expanded into flags in descending bit order and only the
@@ -54,7 +54,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     }
                     else
                     {
-                        return new ActionResult(false, null) { Contents = new { Resources.ReadWriteFail } };
+                        return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                     }
                 }
 
@@ -67,14 +67,14 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 // the service lock read; each key must match the one in the result table.
                 _readCommandParsers = new()
                 {
-                    { @"1", MakeReadCommonCommand },
-                    { @"2", MakeReadCommandWithComponentCodeCommand },
+                    { @"1", MakeReadSourceExtensionNumberCommand },
+                    { @"2", MakeReadPhonebookSpecialNumberSignalTypeCommand },
                     { @"3", MakeReadServiceLockCommand },
                 };
                 _readResultParsers = new()
                 {
-                    { @"1", AnalyzeReadCommonResponse },
-                    { @"2", AnalyzeReadCommandWithComponentCodeResponse },
+                    { @"1", ParseReadExtensionNumberResult },
+                    { @"2", ParseReadPhonebookSpecialNumberSignalTypeResult },
                     { @"3", AnalyzeReadServiceLockResponse },
                 };
         }
