@@ -51,7 +51,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 // No reply at all counts as a failure rather than an empty caption.
                 if (responses.Count() == 0)
                 {
-                    return new ActionResult(false, null) { Contents = new { Resources.ReadWriteFail } };
+                    return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                 }
 
                 var Telop = string.Empty;
@@ -60,7 +60,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 {
                     // Only the first reply is inspected; any further replies are ignored.
                     var (hasStatusCode, mnemonic, body) = responses.FirstOrDefault().Unwrap();
-                    if (!hasStatusCode) { return new ActionResult(false, null) { Contents = new { Resources.ReadWriteFail } }; };
+                    if (!hasStatusCode) { return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } }; };
                     if (mnemonic == Mnemonic.PDR)
                     {
                         // The reply body is returned unchanged as the caption text, with no
@@ -69,7 +69,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     }
                     else
                     {
-                        return new ActionResult(false, null) { Contents = new { Resources.ReadWriteFail } };
+                        return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                     }
                 }
 
@@ -81,14 +81,14 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 if (responses.Count() == 0)
                 {
-                    return new ActionResult(false, null) { Contents = new { Resources.ReadWriteFail } };
+                    return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
                 }
 
                 var (hasStatusCode, mnemonic, body) = responses.FirstOrDefault().Unwrap();
-                if (!hasStatusCode) { return new ActionResult(false, null) { Contents = new { Resources.ReadWriteFail } }; }
+                if (!hasStatusCode) { return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } }; }
                 // A reply that is not tagged PDW counts as a failure even when it carries a status
                 // code, so a stray read reply cannot pass as a write confirmation.
-                if (mnemonic != Mnemonic.PDW) { return new ActionResult(false, null) { Contents = new { Resources.ReadWriteFail } }; }
+                if (mnemonic != Mnemonic.PDW) { return new ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } }; }
 
                 // A successful write returns no contents.
                 return new ActionResult(true, null);
