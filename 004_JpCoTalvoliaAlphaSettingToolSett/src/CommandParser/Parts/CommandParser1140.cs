@@ -133,6 +133,18 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
         };
 
         /// <summary>
+        /// 何も送信しないコマンドを作成する
+        /// </summary>
+        private readonly System.Func<Dto.ActionArgs, IDictionary<string, CommandArgs>, IEnumerable<CommandRequestBox>> MakeNothingCommand = (actionArgs, commandArgs) =>
+            Empty<CommandRequestBox>();
+
+        /// <summary>
+        /// 応答を確認せずに成功を返す
+        /// </summary>
+        private readonly System.Func<IEnumerable<string>, Dto.ActionResult> AnalyzeNothingResponse = (responses) =>
+            new Dto.ActionResult(true, null);
+
+        /// <summary>
         /// 読込内線番号を分析して、分析結果を取得する
         /// </summary>
         private readonly System.Func<IEnumerable<string>, Dto.ActionResult> AnalyzeReadTenNumberResponse = (responses) =>
@@ -142,7 +154,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             if (responses.Count() == 0)
             {
                 // 未取得ならエラー
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             // Only the first reply is examined and any further replies are ignored. The empty
@@ -153,12 +165,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 // An unusable reply here reports that the extension number does not exist. The
                 // other analyzers report the same case as a generic read/write failure.
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ExtensionNumberIsNothing } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ExtensionNumberIsNothing } };
             }
 
             if (mnemonic != Mnemonic.SDR)
             {
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             // This empty-reply check exists only in this analyzer. The dial section analyzer
@@ -166,16 +178,15 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             if (string.IsNullOrEmpty(response))
             {
                 // 未取得ならエラー
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             // 取得内線番号
             var ExtensionNumber = response.ParseHex<int>(Endian.Little).ToString();
 
-            // Callers read the result through the anonymous property name ExtensionNumber, so
-            // renaming the local changes the contract. The reply is parsed little-endian and
-            // returned as decimal text.
-            return new Dto.ActionResult(true, null) { Contents = new { ExtensionNumber } };
+            // The auto-call key read (step "4") and the write read this value as TEN. The reply is
+            // parsed little-endian and returned as decimal text.
+            return new Dto.ActionResult(true, null) { Contents = new { TEN = ExtensionNumber } };
         };
 
         /// <summary>
@@ -187,19 +198,19 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             if (responses.Count() == 0)
             {
                 // 未取得ならエラー
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             var (canUse, mnemonic, response) = responses.FirstOrDefault().Unwrap();
 
             if (!canUse)
             {
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             if (mnemonic != Mnemonic.SDR)
             {
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             // 取得ダイヤル部番
@@ -210,7 +221,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             {
                 // A dial section that is not a basic extension number is rejected as reserved.
                 // Later steps never see it.
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ExtensionNumberIsReservedNumber } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ExtensionNumberIsReservedNumber } };
             }
 
             // A successful dial section read returns no contents; only the pass/fail outcome is
@@ -227,19 +238,19 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             if (responses.Count() == 0)
             {
                 // 未取得ならエラー
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             var (canUse, mnemonic, response) = responses.FirstOrDefault().Unwrap();
 
             if (!canUse)
             {
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             if (mnemonic != Mnemonic.SDR)
             {
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             // 取得値「01」のみ「自動発信」である
@@ -264,21 +275,21 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             if (responses.Count() == 0)
             {
                 // 未取得ならエラー
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             var (canUse, mnemonic, _) = responses.FirstOrDefault().Unwrap();
 
             if (!canUse)
             {
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             // A write reply must carry SDW. An SDR reply counts as a failure even when it is
             // usable.
             if (mnemonic != Mnemonic.SDW)
             {
-                return new Dto.ActionResult(false, null) { Contents = new { ErrorMessage = Resources.ReadWriteFail } };
+                return new Dto.ActionResult(false, null) { Contents = new { ValidationError = Resources.ReadWriteFail } };
             }
 
             return new Dto.ActionResult(true, null);
