@@ -35,17 +35,6 @@ namespace SettingTool.Tests
         private static List<string> Requests(StandIn unit) =>
             unit.Transcript.Where(l => l.StartsWith("> ")).Select(l => l.Substring(2)).ToList();
 
-        /// <summary>Runs a view-model action and returns the result its finish event reports.</summary>
-        private static bool Finish(ViewModel1130 vm, Action action)
-        {
-            var done = new TaskCompletionSource<bool>();
-            Action<bool> finished = result => done.TrySetResult(result);
-            vm.UpdateOnFinishReading += finished;
-            vm.UpdateOnFinishWriting += finished;
-            action();
-            return done.Task.Result;
-        }
-
         [Fact]
         public void Screen1130ReadsAndWritesThroughItsViewModel()
         {
@@ -53,7 +42,7 @@ namespace SettingTool.Tests
             {
                 var vm = new ViewModel1130(UnitSession.Controller) { ExtensionNumber = "201", Password = "1234" };
 
-                Assert.True(Finish(vm, vm.Read));
+                Assert.True(UnitSession.Finish(vm, vm.Read));
                 Assert.Equal(new[] { "201 受付", "202 営業部", "204 経理部" }, vm.SendPossibleTerminal);
                 Assert.Equal(new[] { "203 総務部" }, vm.DestinationTerminal);
                 Assert.Equal(new[] { "2" }, vm.DestinationTerminalGroup);
@@ -65,7 +54,7 @@ namespace SettingTool.Tests
                 vm.DestinationTerminalGroup = new List<string> { "2", "5" };
                 vm.Message = "Back at 3pm";
                 vm.IsList = false;
-                Assert.True(Finish(vm, vm.Write));
+                Assert.True(UnitSession.Finish(vm, vm.Write));
                 var slots = string.Concat(Enumerable.Repeat("/0000", 13));
                 Assert.Equal(new[]
                 {
@@ -85,7 +74,7 @@ namespace SettingTool.Tests
             {
                 var vm = new ViewModel1130(UnitSession.Controller) { ExtensionNumber = "201", Password = "9999" };
 
-                Assert.False(Finish(vm, vm.Read));
+                Assert.False(UnitSession.Finish(vm, vm.Read));
                 Assert.Equal(Resources.PasswordIsIncorrect, vm.ValidationError);
             }
         }
@@ -101,7 +90,7 @@ namespace SettingTool.Tests
             {
                 var vm = new ViewModel1130(UnitSession.Controller) { ExtensionNumber = extension, Password = "1234" };
 
-                Assert.False(Finish(vm, vm.Read));
+                Assert.False(UnitSession.Finish(vm, vm.Read));
                 Assert.Equal(Resources.ResourceManager.GetString(message), vm.ValidationError);
             }
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using Jp.Co.Talvolia.Alpha.SettingTool.Common.Constants;
 using Jp.Co.Talvolia.Alpha.SettingTool.Common.Properties;
+using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.ViewModels.Parts;
 using Xunit;
 
 namespace SettingTool.Tests
@@ -39,11 +40,11 @@ namespace SettingTool.Tests
             using (var s = UnitSession.LogIn(Extension201,
                 @"{""match"":""SDR 136,2,29,10"",""data"":""8EF39574000000000000000000000000""}"))
             {
-                var r = s.Read("2010", Contents2010(new[] { "201" }, new[] { "" }));
+                var vm = new ViewModel2010(UnitSession.Controller) { ExtensionNumbers = new List<string> { "201", "" }, ExtensionNames = new List<string> { "", "" } };
 
-                Assert.True(r.Result);
-                Assert.Equal(new List<string> { "受付" }, r.GetValue("ExtensionNames"));
-                Assert.Equal(new List<string> { "" }, r.GetValue("BusinessErrors"));
+                Assert.True(UnitSession.Finish(vm, vm.Read));
+                Assert.Equal(new List<string> { "受付", "" }, vm.ExtensionNames);
+                Assert.Equal(new List<string> { "", "" }, vm.BusinessErrors);
                 Assert.Equal(new[] { "SDR 401,020A01,1-4,1", "SDR 811,188,1,010", "SDR 136,1,1,010", "SDR 136,2,29,10" }, Job(s));
             }
         }
@@ -53,10 +54,10 @@ namespace SettingTool.Tests
         {
             using (var s = UnitSession.LogIn(Extension201))
             {
-                var r = s.Write("2010", Contents2010(new[] { "201" }, new[] { "202" }));
+                var vm = new ViewModel2010(UnitSession.Controller) { ExtensionNumbers = new List<string> { "201" }, NewExtensionNumbers = new List<string> { "202" } };
 
-                Assert.True(r.Result);
-                Assert.Equal(new List<string> { "" }, r.GetValue("BusinessErrors"));
+                Assert.True(UnitSession.Finish(vm, vm.Write));
+                Assert.Equal(new List<string> { "" }, vm.BusinessErrors);
                 Assert.Equal(new[] { "SDR 401,020A01,1-4,1", "SDR 811,188,1,010", "SDR 136,1,1,010", "ATE 010,201,,,,,,,,,,2A2,,,,,,,,,," }, Job(s));
             }
         }

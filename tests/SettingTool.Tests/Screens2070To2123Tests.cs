@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Jp.Co.Talvolia.Alpha.SettingTool.Common.Properties;
+using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.ViewModels.Parts;
 using Xunit;
 
 namespace SettingTool.Tests
@@ -103,12 +104,12 @@ namespace SettingTool.Tests
                 Rule("PDR 2,3,1,1,1,5", "C0A8000A"),
                 Rule("PDR 2,3,1,1,3,5", "C0A8000C")))
             {
-                var r = s.Read("2090", ViewModel2090Contents());
-                Assert.True(r.Result);
-                Assert.Equal(new[] { "NX-24IPTEL", "NX-24IPTEL" }, r.GetValue("TerminalTypes") as List<string>);
-                Assert.Equal(new[] { "201", "203" }, r.GetValue("ExtensionNumbers") as List<string>);
-                Assert.Equal(new[] { "Desk1", "Desk3" }, r.GetValue("TerminalNames") as List<string>);
-                Assert.Equal(new[] { "192.168.0.10", "192.168.0.12" }, r.GetValue("IPAddresses") as List<string>);
+                var vm = new ViewModel2090(UnitSession.Controller);
+                Assert.True(UnitSession.Finish(vm, vm.Read));
+                Assert.Equal(new[] { "NX-24IPTEL", "NX-24IPTEL" }, vm.TerminalTypes);
+                Assert.Equal(new[] { "201", "203" }, vm.ExtensionNumbers);
+                Assert.Equal(new[] { "Desk1", "Desk3" }, vm.TerminalNames);
+                Assert.Equal(new[] { "192.168.0.10", "192.168.0.12" }, vm.IPAddresses);
                 Assert.Equal(new[]
                 {
                     "SDR 136,1,1,1-100", "SDR 136,1,1,101-200", "SDR 136,1,1,201-300", "SDR 136,1,1,301-400",

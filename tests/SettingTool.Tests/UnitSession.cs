@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.ViewModels;
 using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl;
 using Jp.Co.Talvolia.Alpha.SettingToolControl.Dto;
 using UnitStandIn;
@@ -41,13 +43,30 @@ namespace SettingTool.Tests
         {
             var json = "{\"store\":" + (store ? "true" : "false") + ",\"rules\":[" + string.Join(",", rules.Concat(new[] { LoginRules })) + "]}";
             var session = new UnitSession(StandIn.Start(json, Port));
-            var result = Controller.Authenticate(new ActionArgs("9999", new { IpAddress = "127.0.0.1", LoginUser = "pass" })).Result;
-            if (!result.Result || !Controller.IsLogin)
+            try
             {
-                session.Dispose();
-                throw new InvalidOperationException("login failed");
+                var result = Controller.Authenticate(new ActionArgs("9999", new { IpAddress = "127.0.0.1", LoginUser = "pass" })).Result;
+                if (result.Result && Controller.IsLogin)
+                {
+                    return session;
+                }
             }
-            return session;
+            catch (AggregateException)
+            {
+            }
+            session.Dispose();
+            throw new InvalidOperationException("login failed");
+        }
+
+        /// <summary>Runs a view model's Read or Write and returns the result its finish event reports.</summary>
+        internal static bool Finish(BaseViewModel vm, Action action)
+        {
+            var done = new TaskCompletionSource<bool>();
+            Action<bool> finished = result => done.TrySetResult(result);
+            vm.UpdateOnFinishReading += finished;
+            vm.UpdateOnFinishWriting += finished;
+            action();
+            return done.Task.Result;
         }
 
         public ActionResult Read(string id, object contents = null) => Controller.Read(new ActionArgs(id, contents)).Result;
