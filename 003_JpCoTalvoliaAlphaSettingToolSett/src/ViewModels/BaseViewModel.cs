@@ -5,6 +5,7 @@ using Jp.Co.Talvolia.Alpha.SettingTool.Common.Logger;
 using Jp.Co.Talvolia.Alpha.SettingTool.Common.Properties;
 using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.Constants;
 using Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl;
+using Jp.Co.Talvolia.Alpha.SettingToolControl.Dto;
 
 
 namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.ViewModels {
@@ -47,6 +48,22 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.ViewModels {
 
         protected abstract Task<bool> ReadAction();
         protected abstract Task<bool> WriteAction();
+
+        /// <summary>
+        /// 要求の結果を返す。失敗時はメッセージのみ設定する。
+        /// </summary>
+        protected Task<bool> Request(Task<ActionResult> request) {
+            return request.ContinueWith(task => {
+                var result = task.Result.Result;
+                if (!result) {
+                    if (task.Result.Contents != null) {
+                        ValidationError = task.Result.GetValue<string>("ValidationError");
+                    }
+                }
+
+                return result;
+            });
+        }
 
         public void Read() {
             // Any fault in ReadAction, including a parse or cast error, reports false and then

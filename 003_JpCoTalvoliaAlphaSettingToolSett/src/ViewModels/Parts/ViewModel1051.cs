@@ -34,21 +34,5 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.ViewModels.Parts {
             };
             return await Request(_controller.Copy(action));
         }
-
-        /// <summary>
-        /// 失敗時はメッセージのみ設定する。
-        /// </summary>
-        private Task<bool> Request(Task<ActionResult> request) {
-            return request.ContinueWith(task => {
-                var result = task.Result.Result;
-                if (!result) {
-                    if (task.Result.Contents != null) {
-                        ValidationError = task.Result.GetValue<string>("ValidationError");
-                    }
-                }
-
-                return result;
-            });
-        }
     }
 }

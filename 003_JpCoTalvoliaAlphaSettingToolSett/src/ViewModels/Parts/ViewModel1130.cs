@@ -63,17 +63,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.ViewModels.Parts {
             var action = new ActionArgs(ACTION_KEY_ID) {
                 Contents = new { ExtensionNumbers, DestinationTerminal, DestinationTerminalGroup, TEN, Message, IsList }
             };
-            return await _controller.Write(action)
-                .ContinueWith(task => {
-                    var result = task.Result.Result;
-                    if (!result) {
-                        if (task.Result.Contents != null) {
-                            ValidationError = task.Result.GetValue<string>("ValidationError");
-                        }
-                    }
-
-                    return result;
-                });
+            return await Request(_controller.Write(action));
         }
     }
 }

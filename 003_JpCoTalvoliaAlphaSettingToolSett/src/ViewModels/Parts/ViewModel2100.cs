@@ -22,34 +22,13 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.ViewModels.Parts {
         internal ViewModel2100(Controller controller) : base("2100", controller) { }
 
         protected override async Task<bool> ReadAction() {
-            var action = new ActionArgs(ACTION_KEY_ID);
-            return await _controller.Read(action)
-                .ContinueWith(task => {
-                    var result = task.Result.Result;
-                    if (!result) {
-                        if (task.Result.Contents != null) {
-                            ValidationError = task.Result.GetValue<string>("ValidationError");
-                        }
-                    }
-                    CanWrite = result;
-
-                    return result;
-                });
+            var result = await Request(_controller.Read(new ActionArgs(ACTION_KEY_ID)));
+            CanWrite = result;
+            return result;
         }
 
         protected override async Task<bool> WriteAction() {
-            var action = new ActionArgs(ACTION_KEY_ID);
-            return await _controller.Write(action)
-                .ContinueWith(task => {
-                    var result = task.Result.Result;
-                    if (!result) {
-                        if (task.Result.Contents != null) {
-                            ValidationError = task.Result.GetValue<string>("ValidationError");
-                        }
-                    }
-
-                    return result;
-                });
+            return await Request(_controller.Write(new ActionArgs(ACTION_KEY_ID)));
         }
     }
 }
