@@ -32,9 +32,6 @@ namespace SettingTool.Tests
         private static StandIn StartUnit(params string[] first) =>
             StandIn.Start("{\"store\":true,\"rules\":[" + string.Join(",", RulesWith(first)) + "]}", UnitSession.Port);
 
-        private static List<string> Requests(StandIn unit) =>
-            unit.Transcript.Where(l => l.StartsWith("> ")).Select(l => l.Substring(2)).ToList();
-
         [Fact]
         public void Screen1130ReadsAndWritesThroughItsViewModel()
         {
@@ -105,7 +102,7 @@ namespace SettingTool.Tests
 
                 Assert.True(UnitSession.Controller.IsLogin);
                 Assert.True(w.Get(() => w.Find("LogoutButton").Enabled && w.Find("MenuControl").Enabled && !w.Find("LoginButton").Enabled));
-                Assert.Equal(new[] { "LGI DataControlMAT,pass", "CON", "IXC LGI", "SDR 115,1,1,1" }, Requests(unit));
+                Assert.Equal(new[] { "LGI DataControlMAT,pass", "CON", "IXC LGI", "SDR 115,1,1,1" }, UnitSession.RequestsOf(unit));
             }
         }
 
@@ -181,7 +178,7 @@ namespace SettingTool.Tests
                 w.Form.BeginInvoke(new Action(() => ((Button)w.Find("WriteButton")).PerformClick()));
 
                 Assert.Equal(Resources.MessageCountOver, w.CloseMessageBox());
-                Assert.DoesNotContain(Requests(unit), r => r.StartsWith("SDW"));
+                Assert.DoesNotContain(UnitSession.RequestsOf(unit), r => r.StartsWith("SDW"));
             }
         }
 
@@ -197,12 +194,12 @@ namespace SettingTool.Tests
                     w.WaitFor(() => w.Find("LoginButton").Enabled);
 
                     Assert.False(UnitSession.Controller.IsLogin);
-                    Assert.Equal(new[] { "IXC LGO", "CUT", "LGO" }, Requests(unit).Skip(4));
+                    Assert.Equal(new[] { "IXC LGO", "CUT", "LGO" }, UnitSession.RequestsOf(unit).Skip(4));
                     w.LogIn("pass");
                     w.Close();
                 }
 
-                Assert.Equal(new[] { "IXC LGO", "CUT", "LGO" }, Requests(unit).Skip(11));
+                Assert.Equal(new[] { "IXC LGO", "CUT", "LGO" }, UnitSession.RequestsOf(unit).Skip(11));
                 Assert.True(SpinWait.SpinUntil(() => unit.Transcript.Last() == "close", 5000));
                 // Terminate ends the program and leaves the Controller's login set; a logout on the closed
                 // connection fails but resets it for the next test.

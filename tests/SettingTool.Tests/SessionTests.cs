@@ -37,7 +37,7 @@ namespace SettingTool.Tests
                 Assert.False(result.Result);
                 Assert.True(result.GetValue<bool>("IsSystemVersionError"));
                 Assert.False(UnitSession.Controller.IsLogin);
-                Assert.Equal(new[] { "IXC LGO", "CUT", "LGO" }, unit.Transcript.Where(l => l.StartsWith("> ")).Select(l => l.Substring(2)).Skip(4));
+                Assert.Equal(new[] { "IXC LGO", "CUT", "LGO" }, UnitSession.RequestsOf(unit).Skip(4));
             }
         }
 

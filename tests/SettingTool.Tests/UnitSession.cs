@@ -34,7 +34,10 @@ namespace SettingTool.Tests
         public static Controller Controller => Controller.Instance;
 
         /// <summary>The request keys the unit received ("SDR 401,020A01,1-4,1"), in order.</summary>
-        public List<string> Requests => Unit.Transcript.Where(l => l.StartsWith("> ")).Select(l => l.Substring(2)).ToList();
+        public List<string> Requests => RequestsOf(Unit);
+
+        /// <summary>The request keys a stand-in received, in order.</summary>
+        public static List<string> RequestsOf(StandIn unit) => unit.Transcript.Where(l => l.StartsWith("> ")).Select(l => l.Substring(2)).ToList();
 
         /// <summary>Rules are JSON objects of the stand-in's scenario ({"match":..,"data":..,"status":..}).</summary>
         public static UnitSession LogIn(params string[] rules) => LogIn(true, rules);
