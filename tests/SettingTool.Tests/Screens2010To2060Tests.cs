@@ -312,7 +312,7 @@ namespace SettingTool.Tests
                     MemoryInfoList = new List<(string, string, string, string, string, string, string, string,
                         string, string, string, string, string, string, string, string)>
                     {
-                        ("1", "A", "B", "1", "120", "", "", "", "10", "0", "0", "0", "2", "1", "1", "1"),
+                        ("0", "A", "B", "1", "120", "", "", "", "10", "0", "0", "0", "2", "1", "1", "1"),
                     },
                 });
 

@@ -254,9 +254,9 @@ namespace SettingTool.Tests
         {
             using (var s = UnitSession.LogIn())
             {
-                var offs = Enumerable.Repeat("1", 35).ToList();
-                offs[0] = "0";
-                offs[7 * 4 + 6] = "0";
+                var offs = Enumerable.Repeat("00", 35).ToList();
+                offs[0] = "01";
+                offs[7 * 4 + 6] = "01";
                 Assert.True(s.Write("2122", new { DayOfWeekOff = offs }).Result);
                 Assert.Contains("SDW 3,1-7,1,010000000000/" + Repeat("000000000000", 5) + "/000000000100", s.Requests);
             }

@@ -35,12 +35,17 @@ namespace SettingTool.Tests
         }
 
         [Fact]
-        public void Read3010FailsWhenTheUnitRefuses()
+        public void Read3010AndWrite3010FailWhenTheUnitRefuses()
         {
-            using (var s = UnitSession.LogIn(@"{""match"":""SDR 208,*"",""status"":""NAK""}"))
+            using (var s = UnitSession.LogIn(@"{""match"":""SDR 208,*"",""status"":""NAK""}", @"{""match"":""SDW 208,1,1-3,11,*"",""status"":""NAK""}"))
             {
                 var r = s.Read("3010", new { HolidaysCount = 3, DefaultYear = 2024 });
 
+                Assert.False(r.Result);
+                Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
+
+                // The second of the two writes is refused.
+                r = s.Write("3010", new { HolidaysCount = 3, NationalHolidays = new List<DateTime> { new DateTime(2024, 1, 1) }, InvalidDateString = "0000" });
                 Assert.False(r.Result);
                 Assert.Equal(Resources.ReadWriteFail, r.GetValue<string>("ValidationError"));
             }

@@ -171,7 +171,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     // このメソッドはリクエストパートを返すメソッドのため、絶対に1件返る。
                     // SDW,0x088 2,29,LN,$extensionName
                     Commands = new[] {
-                        ("2,29", LN, extensionName).Chain(",").WrapWith(Mnemonic.SDW, 0x088)
+                        (("2,29", LN).Chain(",") + "," + extensionName).WrapWith(Mnemonic.SDW, 0x088)
                     }.Container()
                 },
             };

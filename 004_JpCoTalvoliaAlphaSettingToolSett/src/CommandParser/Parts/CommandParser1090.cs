@@ -86,11 +86,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                             ("192,1", tel, startHex).Chain(",").WrapWith(Mnemonic.SDW, 811),
                             ("192,3", tel, targetHex).Chain(",").WrapWith(Mnemonic.SDW, 811),
                             ("192,4", tel, typeHex).Chain(",").WrapWith(Mnemonic.SDW, 811),
-                            ("193,1", tel, outline).Chain(",").WrapWith(Mnemonic.SDW, 811),
-                            ("193,2", tel, inline).Chain(",").WrapWith(Mnemonic.SDW, 811),
+                            (("193,1", tel).Chain(",") + "," + outline).WrapWith(Mnemonic.SDW, 811),
+                            (("193,2", tel).Chain(",") + "," + inline).WrapWith(Mnemonic.SDW, 811),
                             ("192,2", tel, isNoticeHex).Chain(",").WrapWith(Mnemonic.SDW, 811),
-                            ("1,1", tel, userId).Chain(",").WrapWith(Mnemonic.SDW, 154),
-                            ("1,2", tel, pass).Chain(",").WrapWith(Mnemonic.SDW, 154)
+                            (("1,1", tel).Chain(",") + "," + userId).WrapWith(Mnemonic.SDW, 154),
+                            (("1,2", tel).Chain(",") + "," + pass).WrapWith(Mnemonic.SDW, 154)
                         }.Container()
                     }
                 };
@@ -143,7 +143,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                                     Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
-                            start = value.ToDec<int>();
+                            start = value.ParseHex<int>().ToString();
                             break;
 
                         case 1:
@@ -157,7 +157,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                                     Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
-                            target = value.ToDec<int>();
+                            target = value.ParseHex<int>().ToString();
                             break;
 
                         case 2:
@@ -171,7 +171,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                                     Contents = new { ValidationError = Resources.ReadWriteFail }
                                 };
                             }
-                            type = value.ToDec<int>();
+                            type = value.ParseHex<int>().ToString();
                             break;
 
                         case 3:
@@ -215,7 +215,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                             }
                             // This slot is filled from the 192,2 reply, the same item the write
                             // side fills from IsNotice, yet the result exposes it as useridLength.
-                            useridLength = value.ToDec<int>();
+                            useridLength = value.ParseHex<int>().ToString();
                             break;
 
                         case 6:

@@ -38,7 +38,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 var commandRequest = new List<CommandRequestBox>();
                 // Uses the same six fixed numbers as the read command, with the caption appended
                 // as the last comma-separated field, and is wrapped with PDW instead of PDR.
-                commandRequest.Add(new CommandRequestBox() { IgnoreError = false, Commands = new[] { (1, 1, 2, 15, 1, 6, Telop).Chain(",").WrapWith(Mnemonic.PDW) }.Container() });
+                commandRequest.Add(new CommandRequestBox() { IgnoreError = false, Commands = new[] { ((1, 1, 2, 15, 1, 6).Chain(",") + "," + Telop).WrapWith(Mnemonic.PDW) }.Container() });
                 return commandRequest;
 
                 #endregion AUTO GENERATED CODE

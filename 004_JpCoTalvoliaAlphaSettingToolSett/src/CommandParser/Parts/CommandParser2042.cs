@@ -470,9 +470,9 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                     sb.Append(memorys[2].Item3);
                     sb.Append(memorys[3].Item3);
                     
-                    // Item1 is the memory number, so the tuple's first field is echoed back as the
-                    // target entry.
-                    return ("0,1", m.Item1, "000", sb.ToString()).Chain(",").WrapWith(Mnemonic.TLB);
+                    // Item1 is the entry number as the read labels it, from 0, so the memory
+                    // number is one more: the entry read as "0" goes back to memory 1.
+                    return ("0,1", int.Parse(m.Item1) + 1, "000", sb.ToString()).Chain(",").WrapWith(Mnemonic.TLB);
                 }).ToList();
 
                 commandRequestBoxList.Add(new CommandRequestBox { IgnoreError = false, Commands = commands });

@@ -57,12 +57,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
             var idx = 0;
             // Example: with 14 entries, entries 0 and 7 both go to day 0, giving that day "0101"
-            // when both are "0".
+            // when both are "01".
             foreach (var item in _dayOfTheWeekOff.Select((item, index) => new { item, index }))
             {
-                // An entry of "0" is written as "01" and any other value as "00"; the mapping is
-                // inverted on purpose and must match what the read side returns.
-                _dayOfTheWeek[idx] += item.item == "0" ? "01" : "00";
+                // An entry takes the unit's code that the read side returns: "01" is written as
+                // "01" and any other value as "00".
+                _dayOfTheWeek[idx] += item.item == "01" ? "01" : "00";
 
                 idx++;
 

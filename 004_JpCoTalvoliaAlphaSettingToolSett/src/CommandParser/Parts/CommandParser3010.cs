@@ -206,24 +206,26 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 };
             }
 
-            // Only the first reply is checked, even though the write sends two commands.
-            var response = responses.FirstOrDefault();
-            var (res, mnemonic, _) = response.Unwrap();
-
-            if (!res)
+            // Every reply of the two commands must succeed and be an SDW reply.
+            foreach (var response in responses)
             {
-                return new ActionResult(false)
-                {
-                    Contents = new Message<string>(Resources.ReadWriteFail)
-                };
-            }
+                var (res, mnemonic, _) = response.Unwrap();
 
-            if (mnemonic != Mnemonic.SDW)
-            {
-                return new ActionResult(false)
+                if (!res)
                 {
-                    Contents = new Message<string>(Resources.ReadWriteFail)
-                };
+                    return new ActionResult(false)
+                    {
+                        Contents = new Message<string>(Resources.ReadWriteFail)
+                    };
+                }
+
+                if (mnemonic != Mnemonic.SDW)
+                {
+                    return new ActionResult(false)
+                    {
+                        Contents = new Message<string>(Resources.ReadWriteFail)
+                    };
+                }
             }
 
             return new ActionResult(true);
