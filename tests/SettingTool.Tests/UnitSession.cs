@@ -61,13 +61,14 @@ namespace SettingTool.Tests
             throw new InvalidOperationException("login failed");
         }
 
-        /// <summary>Runs a view model's Read or Write and returns the result its finish event reports.</summary>
+        /// <summary>Runs a view model's Read, Write or Copy and returns the result its finish event reports.</summary>
         internal static bool Finish(BaseViewModel vm, Action action)
         {
             var done = new TaskCompletionSource<bool>();
             Action<bool> finished = result => done.TrySetResult(result);
             vm.UpdateOnFinishReading += finished;
             vm.UpdateOnFinishWriting += finished;
+            vm.UpdateOnFinishCopying += finished;
             action();
             return done.Task.Result;
         }
