@@ -32,28 +32,21 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.ViewModels.Parts {
                 Contents = new { ExtensionNumber, Password }
             };
             // 失敗時はメッセージのみ設定し、前回の読込内容はそのまま残す。
-            return await _controller.Read(action)
-                .ContinueWith(task => {
-                    var result = task.Result.Result;
-                    if (!result) {
-                        if (task.Result.Contents != null) {
-                            ValidationError = task.Result.GetValue<string>("ValidationError");
-                        }
-                    } else {
-                        if (task.Result.Contents != null) {
-                            ExtensionNumbers = task.Result.GetValue<List<string>>("ExtensionNumbers");
-                            SendPossibleTerminal = task.Result.GetValue<List<string>>("SendPossibleTerminal");
-                            DestinationTerminal = task.Result.GetValue<List<string>>("DestinationTerminal");
-                            SendPossibleTerminalGroup = task.Result.GetValue<List<string>>("SendPossibleTerminalGroup");
-                            DestinationTerminalGroup = task.Result.GetValue<List<string>>("DestinationTerminalGroup");
-                            Message = task.Result.GetValue<string>("Message");
-                            IsList = task.Result.GetValue<bool>("IsList");
-                            TEN = task.Result.GetValue<string>("TEN");
-                        }
-                    }
-
-                    return result;
-                });
+            var read = _controller.Read(action);
+            if (!await Request(read)) {
+                return false;
+            }
+            if (read.Result.Contents != null) {
+                ExtensionNumbers = read.Result.GetValue<List<string>>("ExtensionNumbers");
+                SendPossibleTerminal = read.Result.GetValue<List<string>>("SendPossibleTerminal");
+                DestinationTerminal = read.Result.GetValue<List<string>>("DestinationTerminal");
+                SendPossibleTerminalGroup = read.Result.GetValue<List<string>>("SendPossibleTerminalGroup");
+                DestinationTerminalGroup = read.Result.GetValue<List<string>>("DestinationTerminalGroup");
+                Message = read.Result.GetValue<string>("Message");
+                IsList = read.Result.GetValue<bool>("IsList");
+                TEN = read.Result.GetValue<string>("TEN");
+            }
+            return true;
         }
 
         /// <summary>
