@@ -55,7 +55,7 @@ namespace InstallerHelper
             {
                 FileName = "cmd.exe",
                 WorkingDirectory = Path.GetTempPath(),
-                Arguments = @"/c .\" + BAT_FILE_NAME + " " + dirName,
+                Arguments = @"/c .\" + BAT_FILE_NAME + " \"" + dirName + "\"",
                 UseShellExecute = false,
                 CreateNoWindow = true
             };

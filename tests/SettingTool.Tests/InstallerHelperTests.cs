@@ -19,10 +19,10 @@ namespace SettingTool.Tests
         [Fact]
         public void DeletesExtractedFolderAfterWaitedProcessExits()
         {
-            // Mono waits only for processes started by the same runtime, so the test starts it.
+            // Mono waits only for processes started by the same runtime, so the test starts it; the folder name has a space.
             var stubs = Path.GetFullPath(Path.Combine(OutputDir, "..", "..", "..", "..", "..", "stubs"));
             Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
-            var extracted = Path.Combine(Path.GetTempPath(), "extracted" + Guid.NewGuid().ToString("N"));
+            var extracted = Path.Combine(Path.GetTempPath(), "extracted " + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(extracted, "sub"));
             var name = "iw" + new Random().Next(100000);
             File.Copy("/bin/sleep", Path.Combine(extracted, name));
