@@ -259,6 +259,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.Pages
                 if (sendPossibleTerminalList != null)
                 {
                     sendPossibleTerminalList = sendPossibleTerminalList
+                        .Where(item => !item.Equals(""))
                         .OrderBy(item => item.Substring(0, item.IndexOf(" ")).Length)
                         .ThenBy(item => item.Substring(0, item.IndexOf(" ")))
                         .ToList();
@@ -276,6 +277,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.Pages
                 if (destinationTerminalList != null)
                 {
                     destinationTerminalList = destinationTerminalList
+                        .Where(item => !item.Equals(""))
                         .OrderBy(item => item.Substring(0, item.IndexOf(" ")).Length)
                         .ThenBy(item => item.Substring(0, item.IndexOf(" ")))
                         .ToList();
@@ -292,6 +294,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.Pages
                 if (sendPossibleTerminalGroupList != null)
                 {
                     sendPossibleTerminalGroupList = (from item in sendPossibleTerminalGroupList
+                                                     where !item.Equals("")
                                                      orderby int.Parse(item)
                                                      select item).ToList();
                     foreach (var item in sendPossibleTerminalGroupList)
@@ -307,6 +310,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.Pages
                 if (destinationTerminalGroupList != null)
                 {
                     destinationTerminalGroupList = (from item in destinationTerminalGroupList
+                                                    where !item.Equals("")
                                                     orderby int.Parse(item)
                                                     select item).ToList();
                     foreach (var item in destinationTerminalGroupList)
@@ -454,7 +458,8 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.Pages
                         _viewModel.ValidationError = " ";
                         return;
                     }
-                    Enabled = true;
+                    // The page stays disabled for the write unless a check above failed.
+                    Enabled = _viewModel.HasValidationError;
                     _viewModel.Message = Message.Text;
                     // IsList records whether the message is sent immediately.
                     _viewModel.IsList = SendRadio.Checked ? true : false;

@@ -104,16 +104,15 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.Utils
             // グリッドの現在のセルをユーザー コントロールの位置およびサイズに使用します。
             var currentCell = EditingControlDataGridView.CurrentCell;
             // 現在のセルがヘッダー行・ヘッダー列・新規入力行ではない場合、
-            if (currentCell.ColumnIndex > 0 && currentCell.RowIndex > -1 && currentCell.RowIndex != EditingControlDataGridView.NewRowIndex)
+            if (currentCell.ColumnIndex > -1 && currentCell.RowIndex > -1 && currentCell.RowIndex != EditingControlDataGridView.NewRowIndex)
             {
                 // 現在のセルの画面上の座標と大きさを取得します
                 var cellPosition = EditingControlDataGridView.GetCellDisplayRectangle(currentCell.ColumnIndex, currentCell.RowIndex, true);
                 // セルの画面上の座標を、本EditingControlの位置（プロパティLocationが左、いわゆるx軸の調整、プロパティTopが上、いわゆるy軸の調整）
                 // として、DataGridViewコントロールのセルの座標のとおりに本EditingControl（自分自身）を配置します。
                 this.Location = cellPosition.Location;
-                // Only grid columns after the first, on existing rows that are not the new row,
-                // are repositioned. For column 0, header rows and the new row, the grid's default
-                // placement is kept.
+                // Only data cells on existing rows that are not the new row are repositioned. For
+                // header cells and the new row, the grid's default placement is kept.
                 this.Size = cellPosition.Size;
                 // 本EditingControl（自分自身）の配置だけではなく、本ControlがTextboxとLabelの組み合わせであることから
                 // 単位を表示するLabelがDataGridViewコントロールのセルとLabelの表示として足りない場合は

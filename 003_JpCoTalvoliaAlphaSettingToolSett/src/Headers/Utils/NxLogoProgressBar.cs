@@ -55,6 +55,11 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.Headers.Utils
         {
             // The drawn size is the image size times Ratio. A Ratio of 1 draws the logo at its own
             // size.
+            // Before the first Start there is no logo to draw.
+            if (_logo == null)
+            {
+                return;
+            }
             e.Graphics.DrawImage(_logo, _x, OffsetY, _logo.Width * Ratio, _logo.Height * Ratio);
         }
 
