@@ -155,7 +155,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.UnitConnect
         {
             try
             {
-                _connector.Close();
+                _connector?.Close();
             }
             catch (System.Net.Sockets.SocketException)
             {

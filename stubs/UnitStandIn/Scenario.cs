@@ -47,6 +47,9 @@ namespace UnitStandIn
         public Defaults Defaults { get; set; } = new Defaults();
         public bool Store { get; set; }
 
+        /// <summary>When above 0, each reply goes out in writes of this many bytes, 20 ms apart, as a network may deliver it.</summary>
+        public int Segment { get; set; }
+
         public static Scenario Parse(string json)
         {
             var scenario = JsonConvert.DeserializeObject<Scenario>(json ?? "") ?? new Scenario();

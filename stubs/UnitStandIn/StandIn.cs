@@ -121,7 +121,12 @@ namespace UnitStandIn
                     if (body == null) break;
                     var reply = Answer(Protocol.Sjis.GetString(head) + Protocol.Sjis.GetString(body));
                     var bytes = Protocol.Sjis.GetBytes(reply);
-                    socket.Send(bytes, bytes.Length, SocketFlags.None);
+                    var segment = _scenario.Segment > 0 ? _scenario.Segment : bytes.Length;
+                    for (var sent = 0; sent < bytes.Length; sent += segment)
+                    {
+                        if (sent > 0) Thread.Sleep(20);
+                        socket.Send(bytes, sent, Math.Min(segment, bytes.Length - sent), SocketFlags.None);
+                    }
                 }
             }
             catch (Exception)

@@ -153,10 +153,12 @@ namespace SettingTool.Tests
             }
         }
 
-        [Fact]
-        public void Write2100BadVersionStopsBeforeDownload()
+        [Theory]
+        [InlineData("201,4,3,1,2")]
+        [InlineData("201,2,3")]
+        public void Write2100BadVersionStopsBeforeDownload(string version)
         {
-            using (var s = UnitSession.LogIn(Rule("FCK", "201,4,3,1,2")))
+            using (var s = UnitSession.LogIn(Rule("FCK", version)))
             {
                 var r = s.Write("2100");
                 Assert.False(r.Result);

@@ -27,6 +27,19 @@ namespace SettingTool.Tests
         }
 
         [Fact]
+        public void LogInAndReadWhenRepliesArriveInPieces()
+        {
+            var json = @"{""segment"":8,""rules"":[{""match"":""TLM"",""data"":""1""}," + UnitSession.LoginRules + "]}";
+            using (var unit = StandIn.Start(json, UnitSession.Port))
+            {
+                Assert.True(UnitSession.Controller.Authenticate(new ActionArgs("9999", new { IpAddress = "127.0.0.1", LoginUser = "pass" })).Result.Result);
+                Assert.Equal(1, UnitSession.Controller.Read(new ActionArgs("8000")).Result.GetValue<int>("RegistCountKind"));
+                Assert.True(UnitSession.Controller.Authenticate(new ActionArgs("9998")).Result.Result);
+                Assert.False(UnitSession.Controller.IsLogin);
+            }
+        }
+
+        [Fact]
         public void LogInRefusedForUnsupportedVersion()
         {
             var json = @"{""rules"":[{""match"":""LGI DataControlMAT,*"",""data"":""3""},{""match"":""SDR 115,1,1,1"",""data"":""4E584C2056312E3030""}]}";
@@ -57,6 +70,7 @@ namespace SettingTool.Tests
             using (var s = UnitSession.LogIn())
             {
                 Assert.True(UnitSession.Controller.ForceLogout(new ActionArgs("9998")).Result);
+                Assert.False(UnitSession.Controller.IsLogin);
                 Assert.Equal(new[] { "IXC LGO", "CUT", "LGO" }, s.Requests.Skip(4));
             }
             using (var s = UnitSession.LogIn())

@@ -95,7 +95,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.PlugIn
 
                 default:
                     // Every connector type other than Socket ends up here.
-                    throw new ArgumentNullException();
+                    throw new ArgumentOutOfRangeException(nameof(connectorType));
             }
 
             return _instance;

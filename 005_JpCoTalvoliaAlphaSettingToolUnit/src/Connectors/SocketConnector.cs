@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -157,8 +158,8 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.UnitConnect.Connectors
                 {
                     Send(command);
 
-                    // Each command is paired with exactly one Receive call. Bytes beyond that
-                    // single read are left for the next read.
+                    // Each command is paired with exactly one Receive call, which reads the whole
+                    // reply packet.
                     isRunning = Receive(commandBox.IgnoreError);
 
                     if (!isRunning)
@@ -234,6 +235,19 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.UnitConnect.Connectors
             try
             {
                 size = _socket.Receive(buff); // 受信する
+                // A reply may arrive in several reads. Its header, "IW" and four hex digits, gives
+                // the byte count of the whole packet, so reading goes on until all of it is in.
+                var packetSize = 0;
+                while (size > 0 && (size < 6 || (int.TryParse(Encoding.GetString(buff, 2, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out packetSize) && size < packetSize)))
+                {
+                    Array.Resize(ref buff, Math.Max(buff.Length, packetSize));
+                    var read = _socket.Receive(buff, size, buff.Length - size, SocketFlags.None);
+                    if (read == 0)
+                    {
+                        break;
+                    }
+                    size += read;
+                }
             }
             catch (SocketException)
             {

@@ -388,9 +388,9 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                 };
             }
 
-            // Only terminal types allowed on the "2010" view pass. Others give a business error
+            // Only terminal types allowed on the "1010" view pass. Others give a business error
             // that makes later steps skip.
-            if (!content.ParseHex<uint>(Endian.Big).ToTerminalType().CanUseOnView("2010"))
+            if (!content.ParseHex<uint>(Endian.Big).ToTerminalType().CanUseOnView("1010"))
             {
                 return new ActionResult(false)
                 {

@@ -314,10 +314,9 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                                     // one. The other fields are carried over unchanged unless
                                     // replaced below.
                                     string result = StringConvertExtension.ReplaceWithDelimiters(x, ten, 0, new[] { ","});
-                                    // Element 0 of the dash list is the key type, already limited
-                                    // to 1..4 by the filter. It is used as a 1-based index into
-                                    // soundNumbers, so that list needs at least as many entries as
-                                    // the highest type present, or the index throws.
+                                    // Element 0 of the dash list is the line key number. It is
+                                    // used as a 1-based index into soundNumbers, which holds one
+                                    // tone per line key in key order, as the read returns them.
                                     var type = convert.Unchain("-")
                                                       .ElementAt(0);
                                     // Element 5 of the dash list is the field the read analysis

@@ -466,15 +466,16 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
                         var tmpStr = str.Substring(0, length);
 
                         // []で囲まれた文字列を抽出
-                        Regex regex = new Regex(@"\[(.*?)\]", RegexOptions.Compiled);
+                        Regex regex = new Regex(@"^\[(L[0-9]{1,2}|C[1-4][0-9]{1,2})\]", RegexOptions.Compiled);
                         var match = regex.Match(tmpStr);
                         byte tmpHex = 0;
-                        // value holds the tag including both brackets. The ranges below strip "[L"
+                        // value holds the tag including both brackets, and is empty when the text
+                        // does not start with a complete L or C tag. The ranges below strip "[L"
                         // or "[Cn" and the closing "]", and the whole tag length is then removed
                         // from str.
                         var value = match.Value.ToCharArray().Select(c => c.ToString()).ToList();
 
-                        if (value[1] == "L")
+                        if (value.ElementAtOrDefault(1) == "L")
                         {
                             // Reverses the line-key mapping: "[L12]" gives 12 + 0x10 = 0x1C.
                             tmpHex = (byte)(byte.Parse(string.Join("", value.GetRange(2, value.Count - 3).ToArray())) + 0x10);
@@ -488,7 +489,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
 
                             continue;
                         }
-                        else if (value[1] == "C")
+                        else if (value.ElementAtOrDefault(1) == "C")
                         {
                             var addition = string.Join("", value.GetRange(3, value.Count - 4).ToArray());
 

@@ -107,9 +107,8 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             }
 
             // Takes the first two characters of the reply body, matching the two-digit padding
-            // used when writing; a body shorter than two characters makes Substring throw rather
-            // than return an error result.
-            headSetUseValue = rest.Substring(0, 2);
+            // used when writing; a body shorter than two characters gives the error result below.
+            headSetUseValue = rest?.Length >= 2 ? rest.Substring(0, 2) : string.Empty;
 
             // ヘッドセット施錠指定が取れない
             if (string.IsNullOrEmpty(headSetUseValue))

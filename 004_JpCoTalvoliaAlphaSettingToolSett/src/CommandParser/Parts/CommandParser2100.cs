@@ -102,12 +102,12 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Part
             // type 1 and assembly type 2, all within range.
             var version = data.Unchain(",").Select(x => x.ParseDec<ushort>()).ToList();
 
-            // ElementAt throws when the reply has fewer than five fields, so a short reply is not
-            // turned into FirmwareCheckError.
-            var revision = version.ElementAt(1);
-            var variation = version.ElementAt(2);
-            var variationType = version.ElementAt(3);
-            var AssemblyType = version.ElementAt(4);
+            // A field missing from a short reply reads as 0, which the range checks below turn
+            // into FirmwareCheckError.
+            var revision = version.ElementAtOrDefault(1);
+            var variation = version.ElementAtOrDefault(2);
+            var variationType = version.ElementAtOrDefault(3);
+            var AssemblyType = version.ElementAtOrDefault(4);
 
             // Allowed ranges: revision 1 to 3, variation 1 to 4, variation type 1 to 3, assembly
             // type 1 to 3. Any value outside them rejects the whole reply.

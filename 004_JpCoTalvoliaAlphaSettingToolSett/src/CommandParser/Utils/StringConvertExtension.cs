@@ -345,9 +345,13 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
             {
                 if (i == 0 && delimiter.Length == 2)
                 {
-                    // 区切り文字が2つあるの場合はbefore_untilに区切り文字で分割された配列の長さを格納する
-                    before_until = divide[i][i].Length;
-                    continue;
+                    // 区切り文字が2つあるの場合はbefore_untilに入れ子の前にある要素の数を格納する
+                    before_until = i + 1;
+                    // An index before the nested segment replaces an element of the first split.
+                    if (index >= before_until)
+                    {
+                        continue;
+                    }
                 }
 
                 // まだ階層があるか
@@ -377,8 +381,9 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolControl.CommandParser.Util
                 else
                 {
                     // The rebuilt inner string is joined back on as the element after
-                    // divide[i][i].
-                    replaced = string.Join(delimiter[i], divide[i][i], replaced);
+                    // divide[i][i]; the segments after it are kept.
+                    divide[i][i + 1] = replaced;
+                    replaced = string.Join(delimiter[i], divide[i]);
                 }
             }
 

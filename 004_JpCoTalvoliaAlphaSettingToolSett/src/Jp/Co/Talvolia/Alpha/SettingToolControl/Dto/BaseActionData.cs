@@ -24,8 +24,8 @@ namespace Jp.Co.Talvolia.Alpha.SettingToolControl.Dto {
         /// </summary>
         protected internal string ContentsToString {
             get {
-                // ToDictionary reads only the CLR properties of the object, so an ExpandoObject
-                // payload logs its own property values rather than its keys.
+                // ToDictionary copies an ExpandoObject's keys and otherwise reads the CLR
+                // properties of the object.
                 IDictionary<string, object> dic = this.ToDictionary(this.Contents);
                 return dic == null ? string.Empty : string.Join(",", dic.ToList());
             }
@@ -81,11 +81,10 @@ namespace Jp.Co.Talvolia.Alpha.SettingToolControl.Dto {
         /// Contentsのデータ型と取得時の型が異なる場合</exception>
         public T GetValue<T>(string key) {
             try {
-                // A plain cast does not run dynamic binding, so a type mismatch raises
-                // InvalidCastException and is not caught here; a null value cast to a value type
-                // throws too.
+                // A plain cast raises InvalidCastException on a type mismatch, and
+                // NullReferenceException when a null value is cast to a value type.
                 return (T)this.GetValue(key);
-            } catch (RuntimeBinderException) {
+            } catch (System.Exception e) when (e is RuntimeBinderException || e is System.InvalidCastException || e is System.NullReferenceException) {
                 throw new SettingToolSystemException("BaseActionDataのContentsの" + key + "の型が呼び出し要求の型と一致しません。");
             }
         }
@@ -125,7 +124,7 @@ namespace Jp.Co.Talvolia.Alpha.SettingToolControl.Dto {
             var target = obj;
             // Indexed properties would make GetValue throw, and anonymous types keep their
             // declared property order.
-            return target == null ? null : ((IEnumerable<PropertyInfo>)target.GetType().GetProperties()).Where(prop => prop.CanRead).ToDictionary(prop => prop.Name, prop => prop.GetValue(obj));
+            return target == null ? null : target is IDictionary<string, object> dictionary ? new Dictionary<string, object>(dictionary) : ((IEnumerable<PropertyInfo>)target.GetType().GetProperties()).Where(prop => prop.CanRead).ToDictionary(prop => prop.Name, prop => prop.GetValue(obj));
         }
     }
 }
