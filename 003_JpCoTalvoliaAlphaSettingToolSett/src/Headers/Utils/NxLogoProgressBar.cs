@@ -53,13 +53,13 @@ namespace Jp.Co.Talvolia.Alpha.SettingTool.SettingToolView.Headers.Utils
 
         private void PicBase_Paint(object sender, PaintEventArgs e)
         {
-            // The drawn size is the image size times Ratio. A Ratio of 1 draws the logo at its own
-            // size.
             // Before the first Start there is no logo to draw.
             if (_logo == null)
             {
                 return;
             }
+            // The drawn size is the image size times Ratio. A Ratio of 1 draws the logo at its own
+            // size.
             e.Graphics.DrawImage(_logo, _x, OffsetY, _logo.Width * Ratio, _logo.Height * Ratio);
         }
 
